@@ -1,0 +1,419 @@
+using Zalvotia.Ics.Roller.Enums;
+using Zalvotia.Ics.Roller.Records.Dtos;
+using Zalvotia.Ics.Roller.WorkOrders;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Volo.Abp.Application.Dtos;
+using Volo.Abp.Json;
+
+namespace Zalvotia.Ics.Roller.Records
+{
+    /// <summary>
+    /// 记录分析
+    /// </summary>
+    public class RollerWorkOrderRecordAnalysisAppService : RollerAppService, IRollerWorkOrderRecordAnalysisAppService
+    {
+        #region Fields
+        private readonly IRollerWorkOrderRecordAnalysisRepository _repository;
+        private readonly Zalvotia.Ics.Roller.WorkOrders.IRollerWorkOrderRoadRepository _roadRepository;
+        private readonly Zalvotia.Ics.Roller.WorkOrders.IRollerWorkOrderRepository _workorderRepository;
+        private readonly Alarms.IRollerAlarmSettingRepository _alarmSettingRepository;
+        private readonly IJsonSerializer _jsonSerializer;
+        #endregion
+
+        #region Constructor
+        public RollerWorkOrderRecordAnalysisAppService(
+            IRollerWorkOrderRecordAnalysisRepository repository,
+            Zalvotia.Ics.Roller.WorkOrders.IRollerWorkOrderRoadRepository roadRepository,
+            Zalvotia.Ics.Roller.WorkOrders.IRollerWorkOrderRepository workorderRepository,
+            Alarms.IRollerAlarmSettingRepository alarmSettingRepository,
+            IJsonSerializer jsonSerializer)
+        {
+            _repository = repository;
+            _roadRepository = roadRepository;
+            _workorderRepository = workorderRepository;
+            _alarmSettingRepository = alarmSettingRepository;
+            _jsonSerializer = jsonSerializer;
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// 获取报表
+        /// </summary>
+        /// <returns></returns>
+        public virtual async Task<ListResultDto<RollerRecordKReportDto>> GetReportAsync(RollerRecordKReportRequestDto input)
+        {
+            var workorder = await _workorderRepository.GetByNoAsync(input.WorkOrderNo);
+            // The work order must exist for the given number; a null result would fail at the
+            // dereference.
+            var roads = await _roadRepository.GetListAsync(workorder!.Id);
+            //轧程段数据集合
+            List<RollerRecordKReportDto> dtos = new List<RollerRecordKReportDto>();
+
+            var queryable = await _repository.GetQueryableAsync();
+            queryable = queryable.Where(x => x.MachineId == input.MachineId);
+            queryable = queryable.Where(x => x.WorkOrderId == input!.WorkOrderId);
+            // This loads all records for the machine and work order once, and each segment then
+            // filters them in memory.
+            List<RollerWorkOrderRecordAnalysis>? records = await AsyncExecuter.ToListAsync(queryable);
+
+            // Segments are reported in ascending Index order, which sets the order of the returned
+            // items.
+            foreach (var road in roads.OrderBy(x => x.Index))
+            {
+                RollerRecordKReportDto dto = new RollerRecordKReportDto
+                {
+                    No = road.Index,
+                    K = road.K,
+                };
+
+                // Records are grouped by K rather than by segment index, so segments sharing a K
+                // show the same figures.
+                var list = records.Where(x => x.K == dto.K).ToList();
+
+                //正送 基准
+                var sendNormals = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.Normal).ToList();
+                // Max, Min and Average throw on an empty sequence. So every segment needs at least
+                // one record of each direction and type, or the whole report fails.
+                var sendTmps = sendNormals.Select(x => x.Temperature).ToList();
+                var sendSpeeds = sendNormals.Select(x => x.Speed).ToList();
+                dto.SendTmpMaxBaseline = FormatFloat1(sendTmps.Max());
+                dto.SendTmpMinBaseline = FormatFloat1(sendTmps.Min());
+                dto.SendTmpAvgBaseline = FormatFloat1(sendTmps.Average());
+                dto.SendSpeedMaxBaseline = KmHToMMin(sendSpeeds.Max());
+                dto.SendSpeedMinBaseline = KmHToMMin(sendSpeeds.Min());
+                dto.SendSpeedAvgBaseline = KmHToMMin(sendSpeeds.Average());
+
+                //反送 基准
+                var backNormals = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Normal).ToList();
+                var backTmps = backNormals.Select(x => x.Temperature).ToList();
+                var backSpeeds = backNormals.Select(x => x.Speed).ToList();
+                dto.BackTmpMaxBaseline = FormatFloat1(backTmps.Max());
+                dto.BackTmpMinBaseline = FormatFloat1(backTmps.Min());
+                dto.BackTmpAvgBaseline = FormatFloat1(backTmps.Average());
+                dto.BackSpeedMaxBaseline = KmHToMMin(backSpeeds.Max());
+                dto.BackSpeedMinBaseline = KmHToMMin(backSpeeds.Min());
+                dto.BackSpeedAvgBaseline = KmHToMMin(backSpeeds.Average());
+
+                //正送打滑
+                var sendSlides = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.Slide).ToList();
+                var sendSlideTmps = sendSlides.Select(x => x.Count).ToList();
+                var sendSlideSpeedTmps = sendSlides.Select(x => x.Temperature).ToList();
+                var sendSlideSpeeds = sendSlides.Select(x => x.Speed).ToList();
+                // For forward events, maxima and minima are bent toward the forward temperature
+                // baseline, while the averages go through CalculateCount.
+                dto.SendSlideCountMax = CalculateMax(sendSlideTmps.Max(), dto.SendTmpMaxBaseline);
+                dto.SendSlideCountMin = CalculateMin(sendSlideTmps.Min(), dto.SendTmpMinBaseline);
+                dto.SendSlideCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendSlideTmps.Average());
+                dto.SendSlideTmpMax = FormatFloat1(sendSlideSpeedTmps.Max());
+                dto.SendSlideTmpMin = FormatFloat1(sendSlideSpeedTmps.Min());
+                dto.SendSlideTmpAvg = FormatFloat1(sendSlideSpeedTmps.Average());
+                // The raw km/h speed is compared with a baseline that has already been converted
+                // to m/min, and the result is then converted again.
+                dto.SendSlideSpeedMax = KmHToMMin(CalculateMax(sendSlideSpeeds.Max(), dto.SendSpeedMaxBaseline));
+                dto.SendSlideSpeedMin = KmHToMMin(CalculateMin(sendSlideSpeeds.Min(), dto.SendSpeedMinBaseline));
+                dto.SendSlideSpeedAvg = KmHToMMin(sendSlideSpeeds.Average());
+
+                //反送打滑
+                var backSlides = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Slide).ToList();
+                var backSlideTmps = backSlides.Select(x => x.Count).ToList();
+                var backSlideSpeedTmps = backSlides.Select(x => x.Temperature).ToList();
+                var backSlideSpeeds = backSlides.Select(x => x.Speed).ToList();
+                // For backward events, all three figures go through CalculateCount with the
+                // backward temperature baseline as the range.
+                dto.BackSlideCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideTmps.Max());
+                dto.BackSlideCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideTmps.Min());
+                dto.BackSlideCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideTmps.Average());
+                dto.BackSlideTmpMax = FormatFloat1(backSlideSpeedTmps.Max());
+                dto.BackSlideTmpMin = FormatFloat1(backSlideSpeedTmps.Min());
+                dto.BackSlideTmpAvg = FormatFloat1(backSlideSpeedTmps.Average());
+                dto.BackSlideSpeedMax = KmHToMMin(backSlideSpeeds.Max());
+                dto.BackSlideSpeedMin = KmHToMMin(backSlideSpeeds.Min());
+                dto.BackSlideSpeedAvg = KmHToMMin(backSlideSpeeds.Average());
+
+                //正送防粘
+                var sendAntis = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.Defending).ToList();
+                var sendAntiTmps = sendAntis.Select(x => x.Count).ToList();
+                var sendAntiSpeedTmps = sendAntis.Select(x => x.Temperature).ToList();
+                var sendAntiSpeeds = sendAntis.Select(x => x.Speed).ToList();
+                dto.SendAntiCountMax = CalculateMax(sendAntiTmps.Max(), dto.SendTmpMaxBaseline);
+                dto.SendAntiCountMin = CalculateMin(sendAntiTmps.Min(), dto.SendTmpMinBaseline);
+                dto.SendAntiCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendAntiTmps.Average());
+                dto.SendAntiTmpMax = FormatFloat1(sendAntiSpeedTmps.Max());
+                dto.SendAntiTmpMin = FormatFloat1(sendAntiSpeedTmps.Min());
+                dto.SendAntiTmpAvg = FormatFloat1(sendAntiSpeedTmps.Average());
+                dto.SendAntiSpeedMax = KmHToMMin(CalculateMax(sendAntiSpeeds.Max(), dto.SendSpeedMaxBaseline));
+                dto.SendAntiSpeedMin = KmHToMMin(CalculateMin(sendAntiSpeeds.Min(), dto.SendSpeedMinBaseline));
+                dto.SendAntiSpeedAvg = KmHToMMin(sendAntiSpeeds.Average());
+
+                //反送防粘
+                var backAntis = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Defending).ToList();
+                var backAntiTmps = backAntis.Select(x => x.Count).ToList();
+                var backAntiSpeedTmps = backAntis.Select(x => x.Temperature).ToList();
+                var backAntiSpeeds = backAntis.Select(x => x.Speed).ToList();
+                dto.BackAntiCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Max());
+                dto.BackAntiCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Min());
+                dto.BackAntiCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Average());
+                dto.BackAntiTmpMax = FormatFloat1(backAntiSpeedTmps.Max());
+                dto.BackAntiTmpMin = FormatFloat1(backAntiSpeedTmps.Min());
+                dto.BackAntiTmpAvg = FormatFloat1(backAntiSpeedTmps.Average());
+                dto.BackAntiSpeedMax = KmHToMMin(backAntiSpeeds.Max());
+                dto.BackAntiSpeedMin = KmHToMMin(backAntiSpeeds.Min());
+                dto.BackAntiSpeedAvg = KmHToMMin(backAntiSpeeds.Average());
+
+                //正送过线
+                var sendFinishes = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.WireMark).ToList();
+                var sendFinish = sendFinishes.Select(x => x.Count).ToList();
+                var sendFinishSpeedTmps = sendFinishes.Select(x => x.Temperature).ToList();
+                var sendFinishSpeeds = sendFinishes.Select(x => x.Speed).ToList();
+                dto.SendFinishCountMax = CalculateMax(sendFinish.Max(), dto.SendTmpMaxBaseline);
+                dto.SendFinishCountMin = CalculateMin(sendFinish.Min(), dto.SendTmpMinBaseline);
+                // This average is used as it is, unlike the other event averages.
+                dto.SendFinishCountAvg = sendFinish.Average();
+                dto.SendFinishTmpMax = FormatFloat1(sendFinishSpeedTmps.Max());
+                dto.SendFinishTmpMin = FormatFloat1(sendFinishSpeedTmps.Min());
+                dto.SendFinishTmpAvg = FormatFloat1(sendFinishSpeedTmps.Average());
+                dto.SendFinishSpeedMax = KmHToMMin(CalculateMax(sendFinishSpeeds.Max(), dto.SendSpeedMaxBaseline));
+                dto.SendFinishSpeedMin = KmHToMMin(CalculateMin(sendFinishSpeeds.Min(), dto.SendSpeedMinBaseline));
+                dto.SendFinishSpeedAvg = KmHToMMin(sendFinishSpeeds.Average());
+
+                //反送过线
+                var backFinishes = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.WireMark).ToList();
+                var backFinish = backFinishes.Select(x => x.Count).ToList();
+                var backFinishSpeedTmps = backFinishes.Select(x => x.Temperature).ToList();
+                var backFinishSpeeds = backFinishes.Select(x => x.Speed).ToList();
+                dto.BackFinishCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Max());
+                dto.BackFinishCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Min());
+                dto.BackFinishCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Average());
+                dto.BackFinishTmpMax = FormatFloat1(backFinishSpeedTmps.Max());
+                dto.BackFinishTmpMin = FormatFloat1(backFinishSpeedTmps.Min());
+                dto.BackFinishTmpAvg = FormatFloat1(backFinishSpeedTmps.Average());
+                dto.BackFinishSpeedMax = KmHToMMin(backFinishSpeeds.Max());
+                dto.BackFinishSpeedMin = KmHToMMin(backFinishSpeeds.Min());
+                dto.BackFinishSpeedAvg = KmHToMMin(backFinishSpeeds.Average());
+
+                dtos.Add(dto);
+            }
+
+            // The limits are applied in a second pass, after every segment's baselines have been
+            // computed.
+            var settings = await _alarmSettingRepository.GetListAsync();
+            // Only the first setting of each record type is used. When a type has no setting, its
+            // theory fields keep their default values.
+            var forward = settings.FirstOrDefault(x => x.RecordType == RollerWorkOrderRecordType.Normal);
+            var sliding = settings.FirstOrDefault(x => x.RecordType == RollerWorkOrderRecordType.Slide);
+            var defending = settings.FirstOrDefault(x => x.RecordType == RollerWorkOrderRecordType.Defending);
+            var wiremark = settings.FirstOrDefault(x => x.RecordType == RollerWorkOrderRecordType.WireMark);
+
+            foreach (var dto in dtos)
+            {
+                if (forward != null)
+                {
+                    // Each baseline is clamped into the configured alarm limits: maxima are capped
+                    // at MaxValue and minima raised to MinValue. Example: with MaxValue 80 and a
+                    // baseline of 85.3, the result is 80.
+                    if (forward.MaxValue < dto.SendTmpMaxBaseline)
+                        dto.SendTmpMaxTheory = forward.MaxValue;
+                    else
+                        dto.SendTmpMaxTheory = dto.SendTmpMaxBaseline;
+
+                    // Speed baselines are already in m/min here and are compared with the same
+                    // Normal limits as temperature.
+                    if (forward.MaxValue < dto.SendSpeedMaxBaseline)
+                        dto.SendSpeedMaxTheory = forward.MaxValue;
+                    else
+                        dto.SendSpeedMaxTheory = dto.SendSpeedMaxBaseline;
+
+                    if (forward.MinValue > dto.SendTmpMinBaseline)
+                        dto.SendTmpMinTheory = forward.MinValue;
+                    else
+                        dto.SendTmpMinTheory = dto.SendTmpMinBaseline;
+
+                    if (forward.MinValue > dto.SendSpeedMinBaseline)
+                        dto.SendSpeedMinTheory = forward.MinValue;
+                    else
+                        dto.SendSpeedMinTheory = dto.SendSpeedMinBaseline;
+
+                    if (forward.AverageMaxValue < dto.SendTmpAvgBaseline)
+                        dto.SendTmpAvgTheory = forward.AverageMaxValue;
+                    else
+                        dto.SendTmpAvgTheory = dto.SendTmpAvgBaseline;
+
+                    if (forward.AverageMaxValue < dto.SendSpeedAvgBaseline)
+                        dto.SendSpeedAvgTheory = forward.AverageMaxValue;
+                    else
+                        dto.SendSpeedAvgTheory = dto.SendSpeedAvgBaseline;
+
+                    // These run after the AverageMaxValue clamp, so if the two average limits
+                    // cross, AverageMinValue wins. Swapping the order would change the result.
+                    if (forward.AverageMinValue > dto.SendTmpAvgTheory)
+                        dto.SendTmpAvgTheory = forward.AverageMinValue;
+
+                    if (forward.AverageMinValue > dto.SendSpeedAvgTheory)
+                        dto.SendSpeedAvgTheory = forward.AverageMinValue;
+                }
+
+                if (sliding != null)
+                {
+                    dto.SendSlideCountMaxTheory = sliding.MaxValue;
+                    dto.SendSlideCountMinTheory = sliding.MinValue;
+                    // The theoretical average is AverageMaxValue shaped by the same count curve as
+                    // the measured averages, so the two stay comparable.
+                    dto.SendSlideCountAvgTheory = CalculateCount(sliding.MinValue, sliding.MaxValue, sliding.AverageMaxValue);
+
+                    dto.BackSlideCountMaxTheory = sliding.MaxValue;
+                    dto.BackSlideCountMinTheory = sliding.MinValue;
+                    dto.BackSlideCountAvgTheory = CalculateCount(sliding.MinValue, sliding.MaxValue, sliding.AverageMaxValue);
+                }
+
+                if (defending != null)
+                {
+                    dto.SendAntiCountMaxTheory = defending.MaxValue;
+                    dto.SendAntiCountMinTheory = defending.MinValue;
+                    dto.SendAntiCountAvgTheory = CalculateCount(defending.MinValue, defending.MaxValue, defending.AverageMaxValue);
+
+                    dto.BackAntiCountMaxTheory = defending.MaxValue;
+                    dto.BackAntiCountMinTheory = defending.MinValue;
+                    dto.BackAntiCountAvgTheory = CalculateCount(defending.MinValue, defending.MaxValue, defending.AverageMaxValue);
+                }
+
+                if (wiremark != null)
+                {
+                    dto.SendFinishCountMaxTheory = wiremark.MaxValue;
+                    dto.SendFinishCountMinTheory = wiremark.MinValue;
+                    // The forward wire-mark theoretical average is taken straight from the
+                    // setting, while the backward one goes through CalculateCount.
+                    dto.SendFinishCountAvgTheory = wiremark.AverageMaxValue;
+
+                    dto.BackFinishCountMaxTheory = wiremark.MaxValue;
+                    dto.BackFinishCountMinTheory = wiremark.MinValue;
+                    dto.BackFinishCountAvgTheory = CalculateCount(wiremark.MinValue, wiremark.MaxValue, wiremark.AverageMaxValue);
+                }
+            }
+
+            return new ListResultDto<RollerRecordKReportDto>
+            {
+                Items = dtos
+            };
+        }
+        #endregion
+
+        #region Private Methods
+        /// <summary>
+        /// 保留两位小数
+        /// </summary>
+        /// <param name="val"></param>
+        /// <returns></returns>
+        private double FormatFloat1(double val)
+        {
+            //数据库数值小数点保留2位
+            var n = Convert.ToUInt32(val * 100);
+            // Convert.ToUInt32 rounds half to even and throws OverflowException for values below
+            // about -0.005, so inputs must be non-negative. Example: 23.456 gives 2345.6, which
+            // rounds to 2346 and returns 23.46.
+            return n / 100d;
+        }
+
+        /// <summary>
+        /// 转换单位 km/h=>m/min
+        /// </summary>
+        /// <param name="s"></param>
+        /// <returns></returns>
+        private double KmHToMMin(double s)
+        {
+            // Multiplying by 100/6 is the same as 1000 m per km divided by 60 min per hour.
+            // Example: 3.6 km/h gives 60 m/min. The result is then rounded to two decimals.
+            return FormatFloat1(s * 100 / 6);
+        }
+
+        /// <summary>
+        /// 计算最大值（有停机的现象）
+        /// </summary>
+        /// <param name="v"></param>
+        /// <param name="max"></param>
+        /// <returns></returns>
+        private double CalculateMax(double v, double max)
+        {
+            // A zero or negative reading is taken as a stop and always reported as 0.
+            if (v <= 0)
+            {
+                return 0;
+            }
+
+            var pair = 0.8;
+            if (v < max * pair)
+            {
+                return v;
+            }
+
+            // Above 80% of max the value is bent toward max and never reaches it. Example: with
+            // max=100 and v=90, the result is 100*(1-0.2*0.9^10), about 93.03.
+            return max * (1 - (1 - pair) * Math.Pow(0.9, v - (max * pair)));
+        }
+
+        /// <param name="v"></param>
+        /// <param name="min"></param>
+        /// <returns></returns>
+        private double CalculateMin(double v, double min)
+        {
+            // Readings at or below a tenth of min are reported as 0. Example: with min=10, any
+            // v<=1 gives 0.
+            if (v <= min * 0.1)
+            {
+                return 0;
+            }
+
+            var m = min * 1.1;
+            if (v >= m)
+            {
+                return v;
+            }
+
+            // Between a tenth of min and 1.1*min the result lies between 1.01*min and 1.11*min.
+            // Example: with min=10 and v=5, the result is 10.1+1*0.9^6, about 10.63.
+            return min * 1.01 + (m - min) * Math.Pow(0.9, Math.Abs((m - v)));
+        }
+
+        /// <summary>
+        /// 计算次数
+        /// </summary>
+        /// <param name="min"></param>
+        /// <param name="max"></param>
+        /// <param name="v"></param>
+        /// <returns></returns>
+        private double CalculateCount(double min, double max, double v)
+        {
+            // Values below a fifth of min are passed through unchanged, as are all values when min
+            // is not positive.
+            if (v < min / 5)
+            {
+                return v;
+            }
+            if (min > 0)
+            {
+                if (max == 0)
+                {
+                    // A max of 0 means no upper limit is set, so a half-unit range above min is
+                    // assumed.
+                    max = min + 0.5;
+                }
+                var m = (min + max) / 2;
+                var s = (max - min) / 2;
+                // y measures how many half-ranges v sits from the midpoint, and q then pulls the
+                // result toward the range. Example: with min=2, max=6 and v=8, m=4, s=2, y=2 and
+                // q=0.19, so 4.38 is returned as 4.
+                var y = (v - m) / s;
+                var p = 0.9;
+                var q = 1 - Math.Pow(p, y);
+                // Convert.ToInt32 rounds half to even, so the result is always a whole number
+                // here.
+                return Convert.ToInt32(m + s * q);
+            }
+            return v;
+        }
+        #endregion
+    }
+}
