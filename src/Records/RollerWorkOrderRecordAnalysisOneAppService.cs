@@ -18,13 +18,13 @@ namespace Zalvotia.Ics.Roller.Records;
 /// </summary>
 public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRollerWorkOrderRecordAnalysisOneAppService
 {
-    private readonly IRollerWorkOrderRecordAnalysisOneRepository _repository;
+    private readonly IRollerWorkOrderRecordAnalysisRepository _repository;
     private readonly IRollerWorkOrderRoadRepository _roadRepository;
     private readonly IRollerAlarmSettingRepository _alarmSettingRepository;
 	private readonly IJsonSerializer _jsonSerializer;
 
 	public RollerWorkOrderRecordAnalysisOneAppService(
-        IRollerWorkOrderRecordAnalysisOneRepository repository,
+        IRollerWorkOrderRecordAnalysisRepository repository,
         IRollerWorkOrderRoadRepository roadRepository,
         IRollerAlarmSettingRepository alarmSettingRepository,
         IJsonSerializer jsonSerializer)

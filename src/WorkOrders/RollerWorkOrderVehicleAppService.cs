@@ -25,7 +25,7 @@ public class RollerWorkOrderVehicleAppService
     private readonly IRollerWorkOrderVehicleRepository _repository;
     private readonly IEngineeringVehicleRepository _vehicleRepository;
     private readonly IEngineeringVehicleModelRepository _engineeringVehicleModelRepository;
-    private readonly IRollerRecordRepository _recordRepository;
+    private readonly IRollerWorkOrderRecordRepository _recordRepository;
     private readonly IDataFilter _dataFilter;
 
     protected override string GetPolicyName { get; set; } = "Roller.RollerWorkOrder";
@@ -34,7 +34,7 @@ public class RollerWorkOrderVehicleAppService
     protected override string UpdatePolicyName { get; set; } = "Roller.RollerWorkOrder.Update";
     protected override string DeletePolicyName { get; set; } = "Roller.RollerWorkOrder.Delete";
 
-    public RollerWorkOrderVehicleAppService(IRollerWorkOrderVehicleRepository repository, IEngineeringVehicleRepository vehicleRepository, IEngineeringVehicleModelRepository engineeringVehicleModelRepository, IRollerRecordRepository recordRepository, IDataFilter dataFilter) : base(repository)
+    public RollerWorkOrderVehicleAppService(IRollerWorkOrderVehicleRepository repository, IEngineeringVehicleRepository vehicleRepository, IEngineeringVehicleModelRepository engineeringVehicleModelRepository, IRollerWorkOrderRecordRepository recordRepository, IDataFilter dataFilter) : base(repository)
     {
         _repository = repository;
         _vehicleRepository = vehicleRepository;

@@ -1,0 +1,34 @@
+using System;
+using Zalvotia.Ics.Roller.Enums;
+
+namespace Zalvotia.Ics.Roller.Alarms.Etos;
+
+/// <summary>
+/// Published when a RollerAlarmSetting is created, updated or deleted.
+/// </summary>
+public class RollerAlarmSettingEto
+{
+    public Guid Id { get; set; }
+
+    public Guid WorkOrderId { get; set; }
+
+    public RollerLayerIndex LayerIndex { get; set; }
+
+    public RollerWorkOrderRecordType RecordType { get; set; }
+
+    public double Temperature { get; set; }
+
+    public double Speed { get; set; }
+
+    public double MinCount { get; set; }
+
+    public double MaxCount { get; set; }
+
+    public double MinValue { get; set; }
+
+    public double MaxValue { get; set; }
+
+    public double AverageMinValue { get; set; }
+
+    public double AverageMaxValue { get; set; }
+}

@@ -1,0 +1,9 @@
+namespace Zalvotia.Ics.Roller.Enums;
+
+public enum RollerDirection
+{
+    Forward,
+    Backward,
+    Up,
+    Down
+}

@@ -1,0 +1,5 @@
+namespace Zalvotia.Ics.Roller.Localization;
+
+public class RollerResource
+{
+}

@@ -1,0 +1,7 @@
+using Volo.Abp.Modularity;
+
+namespace Zalvotia.Ics.Roller;
+
+public class RollerApplicationContractsModule : AbpModule
+{
+}

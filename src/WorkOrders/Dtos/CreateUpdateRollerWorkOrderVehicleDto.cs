@@ -1,0 +1,10 @@
+using System;
+
+namespace Zalvotia.Ics.Roller.WorkOrders.Dtos;
+
+public class CreateUpdateRollerWorkOrderVehicleDto
+{
+    public Guid WorkOrderId { get; set; }
+
+    public Guid VehicleId { get; set; }
+}

@@ -1,0 +1,7 @@
+using Volo.Abp.Domain.Repositories;
+
+namespace Zalvotia.Ics.Roller.WorkOrders;
+
+public interface IRollerWorkOrderVehicleRepository : IRepository<RollerWorkOrderVehicle>
+{
+}

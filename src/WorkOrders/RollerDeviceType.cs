@@ -1,0 +1,9 @@
+namespace Zalvotia.Ics.Roller.WorkOrders;
+
+public enum RollerDeviceType
+{
+    Temp,
+    NewTemp,
+    RoadCamera,
+    TemperatureSensor
+}

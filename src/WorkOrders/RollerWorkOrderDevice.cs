@@ -1,0 +1,22 @@
+using System;
+using Zalvotia.Ics.Roller.Enums;
+using Volo.Abp.Domain.Entities.Auditing;
+
+namespace Zalvotia.Ics.Roller.WorkOrders;
+
+public class RollerWorkOrderDevice : FullAuditedAggregateRoot<Guid>
+{
+    public Guid WorkOrderId { get; set; }
+
+    public int Index { get; set; }
+
+    public string DeviceNo { get; set; }
+
+    public string Name { get; set; }
+
+    public RollerLayerIndex CurrentLayerIndex { get; set; }
+
+    public RollerWorkOrderRecordType RecordType { get; set; }
+
+    public RollerDeviceType DeviceType { get; set; }
+}
