@@ -1,0 +1,17 @@
+using System;
+using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using Zalvotia.Ics.Roller.Alarms;
+using Zalvotia.Ics.Roller.Enums;
+using Volo.Abp.EntityFrameworkCore;
+
+namespace Zalvotia.Ics.Roller.EntityFrameworkCore;
+
+public class EfCoreRollerAlarmSettingRepository(RollerDbContext dbContext)
+    : EfCoreRepository<RollerDbContext, RollerAlarmSetting, Guid>(dbContext), IRollerAlarmSettingRepository
+{
+    public Task<RollerAlarmSetting> GetCacheAsync(Guid workOrderId, RollerLayerIndex layerIndex, RollerWorkOrderRecordType recordType)
+    {
+        return DbSet.FirstOrDefaultAsync(x => x.WorkOrderId == workOrderId && x.LayerIndex == layerIndex && x.RecordType == recordType);
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using Zalvotia.Ics.Roller.WorkOrders;
+using Volo.Abp.EntityFrameworkCore;
+
+namespace Zalvotia.Ics.Roller.EntityFrameworkCore;
+
+public class EfCoreRollerWorkOrderDeviceRepository(RollerDbContext dbContext)
+    : EfCoreRepository<RollerDbContext, RollerWorkOrderDevice, Guid>(dbContext), IRollerWorkOrderDeviceRepository
+{
+    public Task<RollerWorkOrderDevice> GetCacheAsync(string deviceNo)
+    {
+        return DbSet.FirstOrDefaultAsync(x => x.DeviceNo == deviceNo);
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
+using Zalvotia.Ics.Roller.WorkOrders;
+using Volo.Abp.EntityFrameworkCore;
+
+namespace Zalvotia.Ics.Roller.EntityFrameworkCore;
+
+public class EfCoreRollerWorkOrderRoadRepository(RollerDbContext dbContext)
+    : EfCoreRepository<RollerDbContext, RollerWorkOrderRoad, Guid>(dbContext), IRollerWorkOrderRoadRepository
+{
+    public Task<List<RollerWorkOrderRoad>> GetListAsync(Guid workOrderId)
+    {
+        return DbSet.Where(x => x.WorkOrderId == workOrderId).ToListAsync();
+    }
+}
