@@ -4,6 +4,7 @@ using Microsoft.Data.Sqlite;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Volo.Abp;
+using Volo.Abp.Domain.Repositories;
 using Xunit;
 
 namespace Zalvotia.Ics.Roller;
@@ -19,6 +20,15 @@ public abstract class RollerTestBase : IAsyncLifetime
     private IServiceScope _scope;
 
     protected T GetRequiredService<T>() => _scope.ServiceProvider.GetRequiredService<T>();
+
+    /// <summary>Inserts through the entity's repository, as the program writes it.</summary>
+    protected async Task InsertAsync<TEntity>(params TEntity[] entities) where TEntity : class
+    {
+        foreach (var entity in entities)
+        {
+            await GetRequiredService<IRepository<TEntity>>().InsertAsync(entity);
+        }
+    }
 
     public async Task InitializeAsync()
     {
