@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Zalvotia.Ics.Roller.Records;
-using Zalvotia.Ics.Roller.WorkOrders;
 using Volo.Abp.EntityFrameworkCore;
 
 namespace Zalvotia.Ics.Roller.EntityFrameworkCore;

@@ -15,7 +15,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Volo.Abp;
-using Volo.Abp.AspNetCore.Mvc;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.Modularity;
@@ -42,11 +41,6 @@ namespace Volo.Abp.AspNetCore.Mvc
             ("GetList", "GET"), ("Get", "GET"), ("Put", "PUT"), ("Update", "PUT"), ("Delete", "DELETE"), ("Remove", "DELETE"),
             ("Create", "POST"), ("Add", "POST"), ("Insert", "POST"), ("Post", "POST"), ("Patch", "PATCH")
         ];
-
-        public override void ConfigureServices(ServiceConfigurationContext context)
-        {
-            context.Services.AddHttpContextAccessor();
-        }
 
         public override void OnApplicationInitialization(ApplicationInitializationContext context)
         {
