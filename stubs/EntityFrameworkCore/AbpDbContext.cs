@@ -1,4 +1,5 @@
 // Stands in for ABP's Volo.Abp.EntityFrameworkCore, which NuGet does not serve here.
+using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Threading;
@@ -45,7 +46,7 @@ public abstract class AbpDbContext<TDbContext>(DbContextOptions<TDbContext> opti
         {
             if (entry.State == EntityState.Added && entry.Entity is IHasCreationTime { CreationTime.Ticks: 0 })
             {
-                entry.Property(nameof(IHasCreationTime.CreationTime)).CurrentValue = System.DateTime.Now;
+                entry.Property(nameof(IHasCreationTime.CreationTime)).CurrentValue = DateTime.Now;
             }
             else if (entry.State == EntityState.Deleted && entry.Entity is ISoftDelete)
             {
