@@ -38,7 +38,7 @@ namespace Volo.Abp.AspNetCore.Mvc
     {
         private static readonly (string Prefix, string Verb)[] VerbPrefixes =
         [
-            ("GetList", "GET"), ("Get", "GET"), ("Put", "PUT"), ("Update", "PUT"), ("Delete", "DELETE"), ("Remove", "DELETE"),
+            ("GetList", "GET"), ("GetAll", "GET"), ("Get", "GET"), ("Put", "PUT"), ("Update", "PUT"), ("Delete", "DELETE"), ("Remove", "DELETE"),
             ("Create", "POST"), ("Add", "POST"), ("Insert", "POST"), ("Post", "POST"), ("Patch", "PATCH")
         ];
 
@@ -64,7 +64,8 @@ namespace Volo.Abp.AspNetCore.Mvc
 
         /// <summary>
         /// /api/app/{service}[/{id}][/{action}][/{xxxId}...]: the service is the class name less AppService, the action
-        /// the method name less Async and its verb prefix, both kebab-case.
+        /// the method name less Async and its verb prefix, both kebab-case. An id of a class type puts each of its
+        /// properties in the path instead, camel-cased.
         /// </summary>
         private static (string Route, string Verb) GetRoute(Type serviceType, MethodInfo method)
         {
@@ -75,6 +76,10 @@ namespace Volo.Abp.AspNetCore.Mvc
             if (parameters.Any(p => p.Name == "id"))
             {
                 route += "/{id}";
+            }
+            else if (method.GetParameters().FirstOrDefault(p => p.Name == "id") is { } id)
+            {
+                route += string.Concat(id.ParameterType.GetProperties().Select(p => "/{" + char.ToLowerInvariant(p.Name[0]) + p.Name[1..] + "}"));
             }
 
             var action = name[(prefix?.Length ?? 0)..];
@@ -129,7 +134,7 @@ namespace Volo.Abp.AspNetCore.Mvc
 
         /// <summary>
         /// A primitive comes from the route or the query string; a class parameter of POST, PUT or PATCH from the JSON
-        /// body, any other (a class-typed id too) from the query string.
+        /// body, any other (a class-typed id too) property by property from the route or the query string.
         /// </summary>
         private static async Task<object> BindAsync(HttpContext http, ParameterInfo parameter, string verb)
         {
@@ -153,7 +158,7 @@ namespace Volo.Abp.AspNetCore.Mvc
             var argument = Activator.CreateInstance(type)!;
             foreach (var property in type.GetProperties().Where(p => p.CanWrite))
             {
-                var value = http.Request.Query[property.Name].FirstOrDefault();
+                var value = http.GetRouteValue(property.Name) as string ?? http.Request.Query[property.Name].FirstOrDefault();
                 if (value != null)
                 {
                     property.SetValue(argument, Convert(value, property.PropertyType));
