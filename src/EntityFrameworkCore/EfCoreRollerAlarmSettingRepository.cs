@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Microsoft.EntityFrameworkCore;
 using Zalvotia.Ics.Roller.Alarms;
 using Zalvotia.Ics.Roller.Enums;
 using Volo.Abp.EntityFrameworkCore;
@@ -12,6 +11,6 @@ public class EfCoreRollerAlarmSettingRepository(RollerDbContext dbContext)
 {
     public Task<RollerAlarmSetting> GetCacheAsync(Guid workOrderId, RollerLayerIndex layerIndex, RollerWorkOrderRecordType recordType)
     {
-        return DbSet.FirstOrDefaultAsync(x => x.WorkOrderId == workOrderId && x.LayerIndex == layerIndex && x.RecordType == recordType);
+        return FindAsync(x => x.WorkOrderId == workOrderId && x.LayerIndex == layerIndex && x.RecordType == recordType);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Microsoft.EntityFrameworkCore;
 using Zalvotia.Ics.Roller.WorkOrders;
 using Volo.Abp.EntityFrameworkCore;
 
@@ -11,6 +10,6 @@ public class EfCoreRollerWorkOrderDeviceRepository(RollerDbContext dbContext)
 {
     public Task<RollerWorkOrderDevice> GetCacheAsync(string deviceNo)
     {
-        return DbSet.FirstOrDefaultAsync(x => x.DeviceNo == deviceNo);
+        return FindAsync(x => x.DeviceNo == deviceNo);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Microsoft.EntityFrameworkCore;
 using Zalvotia.Ics.Roller.WorkOrders;
 using Volo.Abp.EntityFrameworkCore;
 
@@ -11,6 +10,6 @@ public class EfCoreRollerWorkOrderRepository(RollerDbContext dbContext)
 {
     public Task<RollerWorkOrder> GetByNoAsync(string no)
     {
-        return DbSet.FirstOrDefaultAsync(x => x.Code == no);
+        return FindAsync(x => x.Code == no);
     }
 }

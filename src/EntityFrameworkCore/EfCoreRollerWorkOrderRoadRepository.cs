@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.EntityFrameworkCore;
 using Zalvotia.Ics.Roller.WorkOrders;
 using Volo.Abp.EntityFrameworkCore;
 
@@ -13,6 +11,6 @@ public class EfCoreRollerWorkOrderRoadRepository(RollerDbContext dbContext)
 {
     public Task<List<RollerWorkOrderRoad>> GetListAsync(Guid workOrderId)
     {
-        return DbSet.Where(x => x.WorkOrderId == workOrderId).ToListAsync();
+        return GetListAsync(x => x.WorkOrderId == workOrderId);
     }
 }

@@ -73,13 +73,11 @@ namespace Volo.Abp.AspNetCore.Mvc
             var (prefix, verb) = VerbPrefixes.FirstOrDefault(p => name.StartsWith(p.Prefix));
             var route = "/api/app/" + ToKebabCase(serviceType.Name.Replace("AppService", ""));
             var parameters = method.GetParameters().Where(p => IsPrimitive(p.ParameterType)).ToList();
-            if (parameters.Any(p => p.Name == "id"))
+            if (method.GetParameters().FirstOrDefault(p => p.Name == "id") is { } id)
             {
-                route += "/{id}";
-            }
-            else if (method.GetParameters().FirstOrDefault(p => p.Name == "id") is { } id)
-            {
-                route += string.Concat(id.ParameterType.GetProperties().Select(p => "/{" + char.ToLowerInvariant(p.Name[0]) + p.Name[1..] + "}"));
+                route += IsPrimitive(id.ParameterType)
+                    ? "/{id}"
+                    : string.Concat(id.ParameterType.GetProperties().Select(p => "/{" + JsonNamingPolicy.CamelCase.ConvertName(p.Name) + "}"));
             }
 
             var action = name[(prefix?.Length ?? 0)..];

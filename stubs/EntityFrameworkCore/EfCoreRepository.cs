@@ -71,24 +71,20 @@ public abstract class EfCoreRepository<TDbContext, TEntity, TKey>(TDbContext dbC
 {
     public async Task<TEntity> GetAsync(TKey id)
     {
-        return await FindByIdAsync(id) ?? throw new EntityNotFoundException(typeof(TEntity), id);
+        return await FindAsync(HasId(id)) ?? throw new EntityNotFoundException(typeof(TEntity), id);
     }
 
-    public async Task DeleteAsync(TKey id)
+    public Task DeleteAsync(TKey id)
     {
-        var entity = await FindByIdAsync(id);
-        if (entity != null)
-        {
-            DbSet.Remove(entity);
-            await DbContext.SaveChangesAsync();
-        }
+        return DeleteAsync(HasId(id));
     }
 
-    private Task<TEntity> FindByIdAsync(TKey id)
+    /// <summary>e => e.Id == id</summary>
+    private static Expression<Func<TEntity, bool>> HasId(TKey id)
     {
         var entity = Expression.Parameter(typeof(TEntity), "e");
         var idEquals = Expression.Equal(Expression.Property(entity, nameof(IEntity<TKey>.Id)), Expression.Constant(id, typeof(TKey)));
-        return DbSet.FirstOrDefaultAsync(Expression.Lambda<Func<TEntity, bool>>(idEquals, entity));
+        return Expression.Lambda<Func<TEntity, bool>>(idEquals, entity);
     }
 }
 
