@@ -68,6 +68,8 @@ namespace Zalvotia.Ics.Roller.Alarms
         }
         public async Task<RollerAlarmRecordDto> CloseAsync(Guid id, CloseRollerAlarmRecordDto input)
         {
+            await CheckUpdatePolicyAsync();
+
             var entity =  await _repository.GetAsync(id);
             entity.IsClosed = input.IsClosed;
             entity.CloserId = input.CloserId;

@@ -69,6 +69,8 @@ public class RollerAlarmSettingAppService : CrudAppService<
     /// </summary>
     public virtual async Task<ListResultDto<RollerAlarmSettingDto>> GetAllListAsync(RollerAlarmSettingRequestDto input)
     {
+        await CheckGetListPolicyAsync();
+
         var query = await _repository.GetQueryableAsync();
         var entities = await _repository.AsyncExecuter.ToListAsync(
             query.Where(x => x.WorkOrderId == input.WorkOrderId && x.LayerIndex == input.LayerIndex)

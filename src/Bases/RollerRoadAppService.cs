@@ -38,6 +38,8 @@ public class RollerRoadAppService(IRollerRoadRepository repository, ILocalEventB
 
     public async Task<List<RollerRoadDto>> GetAllListAsync()
     {
+        await CheckGetListPolicyAsync();
+
         var list = await _repository.GetListAsync();
         return await MapToGetListOutputDtosAsync(list);
     }

@@ -61,6 +61,8 @@ public class RollerWorkOrderDeviceAppService(
     /// </summary>
     public virtual async Task<ListResultDto<RollerWorkOrderDeviceDto>> GetAllListAsync(Guid workOrderId)
     {
+        await CheckGetListPolicyAsync();
+
         var queryable = (await Repository.GetQueryableAsync());
         queryable = queryable.Where(x => x.WorkOrderId == workOrderId);
 

@@ -26,6 +26,8 @@ namespace Zalvotia.Ics.Roller.WorkOrders
 
         public virtual async Task<ListResultDto<RollerWorkOrderRoadDto>> GetAllListAsync(Guid workOrderId)
         {
+            await CheckGetListPolicyAsync();
+
             var listOrderEntity = (await _repository.GetListAsync(x=>x.WorkOrderId == workOrderId)).OrderBy(x=>x.Index).ToList();
             return new ListResultDto<RollerWorkOrderRoadDto>(
                 await MapToGetListOutputDtosAsync(listOrderEntity)

@@ -77,6 +77,8 @@ public class RollerWorkOrderVehicleAppService
             var r = await GetEntityByIdAsync(new RollerWorkOrderVehicleKey() { WorkOrderId = input.WorkOrderId, VehicleId = input.VehicleId });
             if (r != null)
             {
+                await CheckCreatePolicyAsync();
+
                 r.IsDeleted = false;
                 r = await _repository.UpdateAsync(r);
                 return await MapToGetListOutputDtoAsync(r);
@@ -102,6 +104,8 @@ public class RollerWorkOrderVehicleAppService
 
     protected virtual async Task<PagedResultDto<RollerWorkOrderVehicleInfoDto>> GetSelectedListAsync(RollerWorkOrderVehiclePagedAndSortedResultRequestDto input, bool isUnSelect)
     {
+        await CheckGetListPolicyAsync();
+
         //获取工程车数据
         var vehicleQuery = await _vehicleRepository.GetQueryableAsync();
 
@@ -149,6 +153,8 @@ public class RollerWorkOrderVehicleAppService
     /// </summary>
     public virtual async Task<List<RollerWorkOrderVehicleInfoDto>> GetVehicleListAsync(Guid workOrderId)
     {
+        await CheckGetListPolicyAsync();
+
         //获取工程车数据
         var vehicleQuery = await _vehicleRepository.GetQueryableAsync();
 
