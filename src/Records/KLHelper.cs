@@ -113,16 +113,16 @@ namespace Zalvotia.Ics.Roller.Records
             }
             double d = (h + j + len) / 2;
             // Heron's formula on the scaled triangle: twice the area divided by the base len is
-            // the height, i.e. the perpendicular distance. The 10/l3 scaling cancels only when l3
-            // is 10, so l is in metres only for 10 m segments.
-            double l = Math.Sqrt(d * (d - h) * (d - j) * (d - len)) * 2 / len;
+            // the height, i.e. the perpendicular distance; l3 / len undoes the scaling, so l is in
+            // metres.
+            double l = Math.Sqrt(Math.Max(0, d * (d - h) * (d - j) * (d - len))) * 2 / len * l3 / len;
             double latd = path[s].Lat - path[k].Lat;
             double lngd = path[s].Lng - path[k].Lng;
             double latd1 = lnglat.Lat - path[k].Lat;
             double lngd1 = lnglat.Lng - path[k].Lng;
             bool isrl = false;
             // Decides on which side of the segment direction the point lies, by quadrant tests and
-            // then by comparing slopes; a true result makes L negative.
+            // then by the sign of the cross product; true, on the left, makes L negative.
             if (lngd >= 0 && latd >= 0 && lngd1 < 0 && latd1 >= 0)
             {
                 isrl = true;
@@ -139,15 +139,15 @@ namespace Zalvotia.Ics.Roller.Records
             {
                 isrl = true;
             }
-            else if (!IsZero(lngd) && !IsZero(lngd1) && latd / lngd < latd1 / lngd1)
+            else if (!IsZero(lngd) && !IsZero(lngd1) && lngd * latd1 > latd * lngd1)
             {
                 isrl = true;
             }
-            else if (IsZero(lngd) && latd1 < latd)
+            else if (IsZero(lngd) && lngd * latd1 > latd * lngd1)
             {
                 isrl = true;
             }
-            else if (IsZero(lngd1) && latd1 < latd)
+            else if (IsZero(lngd1) && lngd * latd1 > latd * lngd1)
             {
                 isrl = true;
             }
@@ -156,7 +156,7 @@ namespace Zalvotia.Ics.Roller.Records
             // K assumes route points are spaced 10 m apart: vertex index k times 10 plus the
             // along-segment run from path[k], found by Pythagoras from l2 and |l|. Example: k = 3,
             // l2 = 5, l = 3 gives K = 34.
-            double K = k * 10 + Math.Sqrt(l2 * l2 - l * l);
+            double K = k * 10 + Math.Sqrt(Math.Max(0, l2 * l2 - l * l));
             return new KL { K = K, L = l };
         }
 

@@ -260,20 +260,21 @@ public class ReportAppService : RollerAppService
         // to the segment, which is the offset L. Example: a = b = 5 and c = 6 give an area of 12,
         // so h = 24 / 6 = 4.
         var p = (a + b + c) * 0.5;
-        var s = Math.Sqrt(p * (p - a) * (p - b) * (p - c)) * 2;
+        var s = Math.Sqrt(Math.Max(0, p * (p - a) * (p - b) * (p - c))) * 2;
         var h = s / c;
         var x1 = path[laneIndex].Lat - path[minIndex].Lat;
         var y1 = path[laneIndex].Lng - path[minIndex].Lng;
         var x2 = lnglat.Lat - path[minIndex].Lat;
         var y2 = lnglat.Lng - path[minIndex].Lng;
-        // The slope comparison picks the side of the line, which sets the sign of L.
-        if (x1 / y1 < x2 / y2)
+        // The sign of the cross product picks the side of the line, which sets the sign of L:
+        // negative on the left of the path's direction, positive on its right.
+        if (y1 * x2 > x1 * y2)
         {
             h *= -1;
         }
         // Adds the point's projected distance along the segment to the segment start, which is
         // minIndex * 10 metres.
-        var k = minIndex * 10 + Math.Sqrt(b * b - h * h);
+        var k = minIndex * 10 + Math.Sqrt(Math.Max(0, b * b - h * h));
         var kl = new KL()
         {
             K = k,

@@ -17,6 +17,12 @@ public class KLHelperTests
 
         Assert.InRange(kl.K, 20, 30);
         Assert.Equal(24, kl.K, 0.5);
-        Assert.Equal(3, System.Math.Abs(kl.L), 0.1);
+        Assert.Equal(3, kl.L, 0.1); // east of a path running north: on its right
+
+        // Path points 5 m apart: L stays in metres, and K is still taken at 10 m a point.
+        var fiveMetres = Enumerable.Range(0, 6).Select(i => new[] { 120, Lat + i * 5 * MetreLat }).ToList();
+        kl = new KLHelper().GetKL(fiveMetres, 120 + 3 * MetreLng, Lat + 12 * MetreLat);
+        Assert.Equal(3, kl.L, 0.1);
+        Assert.Equal(22, kl.K, 0.5);
     }
 }

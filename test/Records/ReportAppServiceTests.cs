@@ -12,11 +12,15 @@ public class ReportAppServiceTests : RollerTestBase
     // One metre along a meridian, and along the parallel at latitude 30, in degrees.
     private const double MetreLat = 1 / 111194.93, MetreLng = MetreLat / 0.8660254;
 
-    [Fact]
-    public async Task Lane_scores_and_the_peak_temperature_land_in_their_10_m_rows()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)] // along a meridian, where records on the line made K NaN
+    public async Task Lane_scores_and_the_peak_temperature_land_in_their_10_m_rows(bool north)
     {
-        // The road runs east along latitude 30, a path point every 10 m: rows at K 0 to 50.
-        var road = new RollerRoad { Path = "[" + string.Join(",", Enumerable.Range(0, 6).Select(i => $"[{120 + i * 10 * MetreLng},30]")) + "]" };
+        // The road runs east along latitude 30, or north along longitude 120, a path point every 10 m: rows at K 0 to 50.
+        (double Lng, double Lat) Point(double along, double right) =>
+            north ? (120 + right * MetreLng, 30 + along * MetreLat) : (120 + along * MetreLng, 30 - right * MetreLat);
+        var road = new RollerRoad { Path = "[" + string.Join(",", Enumerable.Range(0, 6).Select(i => $"[{Point(i * 10, 0).Lng},{Point(i * 10, 0).Lat}]")) + "]" };
         await InsertAsync(road);
         var workOrder = new RollerWorkOrder { RoadId = road.Id };
         await InsertAsync(workOrder);
@@ -24,16 +28,16 @@ public class ReportAppServiceTests : RollerTestBase
             new RollerWorkOrderDevice { WorkOrderId = workOrder.Id, DeviceNo = "C1", DeviceType = RollerDeviceType.RoadCamera },
             new RollerWorkOrderDevice { WorkOrderId = workOrder.Id, DeviceNo = "T1", DeviceType = RollerDeviceType.TemperatureSensor });
         var time = new DateTime(2026, 5, 1, 10, 0, 0);
-        RollerWorkOrderRecord At(string deviceNo, double along, double south, double temperature = 0)
+        RollerWorkOrderRecord At(string deviceNo, double along, double right, double temperature = 0)
         {
             time = time.AddSeconds(1);
-            return new RollerWorkOrderRecord { DeviceNo = deviceNo, RecordTime = time, Lng = 120 + along * MetreLng, Lat = 30 - south * MetreLat, Temperature = temperature };
+            return new RollerWorkOrderRecord { DeviceNo = deviceNo, RecordTime = time, Lng = Point(along, right).Lng, Lat = Point(along, right).Lat, Temperature = temperature };
         }
 
         await InsertAsync(
-            At("C1", 24, 8.5), // on the centre of lane 1, south of the line
+            At("C1", 24, 8.5), // on the centre of lane 1, right of the line
             At("C1", 24.5, 8.5), // less than 1 m on: not counted again
-            At("C1", 41, -6.5), // on the centre of lane -1, north of the line
+            At("C1", 41, -6.5), // on the centre of lane -1, left of the line
             At("C1", 30, 200), // off the road
             At("T1", 21, 0, 130), At("T1", 24, 0, 150), At("T1", 36, 0, 140), At("X1", 5, 0, 300));
 
