@@ -56,9 +56,8 @@ public class RollerAlarmSettingAppService : CrudAppService<
     protected override async Task<RollerAlarmSettingDto> MapToGetOutputDtoAsync(RollerAlarmSetting entity)
     {
         var dto = await base.MapToGetOutputDtoAsync(entity);
-        // In ABP, GetAsync throws EntityNotFoundException when the work order is missing, so the
-        // null check below does not guard that case.
-        var wo = await _workOrderRepository.GetAsync(entity.WorkOrderId);
+        // A setting whose work order no longer exists keeps WorkOrderName as mapped.
+        var wo = await _workOrderRepository.FindAsync(x => x.Id == entity.WorkOrderId);
         if (wo != null) dto.WorkOrderName = wo.Name;
         return dto;
     }

@@ -43,16 +43,15 @@ public class RollerRecordAppService : RollerAppService , IRollerRecordAppService
         using (_dataFilter.Disable<ISoftDelete>())
         {
             var devices = await _workOrderDeviceRepository.GetQueryableAsync();
-            var userDevices = await _workOrderDeviceRepository.AsyncExecuter.ToListAsync(devices.Where(x => x.IsDeleted));
+            var userDevices = await _workOrderDeviceRepository.AsyncExecuter.ToListAsync(devices.Where(x => x.WorkOrderId == input.WorkOrderId));
             if (userDevices != null && userDevices.Count > 0)
             {
                 foreach (var device in userDevices)
                 {
-                    foreach (var item in userDevices.Where(x => x.DeviceNo == device.DeviceNo).ToList())
+                    foreach (var item in records.Where(x => x.DeviceNo == device.DeviceNo).ToList())
                     {
-                        // These device entities are changed in memory only, and the returned
-                        // records are built from the records list, not from them.
-                        item.DeviceNo = item.Name;
+                        // The records are changed in memory only: each shows its device's name.
+                        item.DeviceNo = device.Name;
                     }
                 }
             }
@@ -79,8 +78,7 @@ public class RollerRecordAppService : RollerAppService , IRollerRecordAppService
     public virtual async Task<RollerRecordWorkInfoDto> GetWorkInfoAsync(Guid workOrderId)
     {
         var dto = new RollerRecordWorkInfoDto();
-        // Any failure in the repository calls is caught and swallowed, so the caller gets whatever
-        // fields were set before the failure, with the rest left at their defaults.
+        // A failure in the repository calls is passed on to the caller.
         try
         {
             dto.StartTime = await _workOrderRecordRepository.GetStartTimeAsync(workOrderId);
@@ -89,7 +87,7 @@ public class RollerRecordAppService : RollerAppService , IRollerRecordAppService
         }
         catch (Exception)
         {
-
+            throw;
         }
         return dto;
     }

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Volo.Abp.Application.Dtos;
+using Volo.Abp.Domain.Entities;
 using Volo.Abp.Json;
 
 namespace Zalvotia.Ics.Roller.Records
@@ -46,9 +47,8 @@ namespace Zalvotia.Ics.Roller.Records
         /// <returns></returns>
         public virtual async Task<ListResultDto<RollerRecordKReportDto>> GetReportAsync(RollerRecordKReportRequestDto input)
         {
-            var workorder = await _workorderRepository.GetByNoAsync(input.WorkOrderNo);
-            // The work order must exist for the given number; a null result would fail at the
-            // dereference.
+            var workorder = await _workorderRepository.GetByNoAsync(input.WorkOrderNo)
+                ?? throw new EntityNotFoundException(typeof(RollerWorkOrder), input.WorkOrderNo);
             var roads = await _roadRepository.GetListAsync(workorder!.Id);
             //轧程段数据集合
             List<RollerRecordKReportDto> dtos = new List<RollerRecordKReportDto>();
@@ -76,10 +76,10 @@ namespace Zalvotia.Ics.Roller.Records
 
                 //正送 基准
                 var sendNormals = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.Normal).ToList();
-                // Max, Min and Average throw on an empty sequence. So every segment needs at least
-                // one record of each direction and type, or the whole report fails.
-                var sendTmps = sendNormals.Select(x => x.Temperature).ToList();
-                var sendSpeeds = sendNormals.Select(x => x.Speed).ToList();
+                // Max, Min and Average throw on an empty sequence, so a direction and type with no
+                // record in the segment counts as one 0.
+                var sendTmps = sendNormals.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var sendSpeeds = sendNormals.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 dto.SendTmpMaxBaseline = FormatFloat1(sendTmps.Max());
                 dto.SendTmpMinBaseline = FormatFloat1(sendTmps.Min());
                 dto.SendTmpAvgBaseline = FormatFloat1(sendTmps.Average());
@@ -89,8 +89,8 @@ namespace Zalvotia.Ics.Roller.Records
 
                 //反送 基准
                 var backNormals = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Normal).ToList();
-                var backTmps = backNormals.Select(x => x.Temperature).ToList();
-                var backSpeeds = backNormals.Select(x => x.Speed).ToList();
+                var backTmps = backNormals.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var backSpeeds = backNormals.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 dto.BackTmpMaxBaseline = FormatFloat1(backTmps.Max());
                 dto.BackTmpMinBaseline = FormatFloat1(backTmps.Min());
                 dto.BackTmpAvgBaseline = FormatFloat1(backTmps.Average());
@@ -100,9 +100,9 @@ namespace Zalvotia.Ics.Roller.Records
 
                 //正送打滑
                 var sendSlides = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.Slide).ToList();
-                var sendSlideTmps = sendSlides.Select(x => x.Count).ToList();
-                var sendSlideSpeedTmps = sendSlides.Select(x => x.Temperature).ToList();
-                var sendSlideSpeeds = sendSlides.Select(x => x.Speed).ToList();
+                var sendSlideTmps = sendSlides.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var sendSlideSpeedTmps = sendSlides.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var sendSlideSpeeds = sendSlides.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 // For forward events, maxima and minima are bent toward the forward temperature
                 // baseline, while the averages go through CalculateCount.
                 dto.SendSlideCountMax = CalculateMax(sendSlideTmps.Max(), dto.SendTmpMaxBaseline);
@@ -111,17 +111,16 @@ namespace Zalvotia.Ics.Roller.Records
                 dto.SendSlideTmpMax = FormatFloat1(sendSlideSpeedTmps.Max());
                 dto.SendSlideTmpMin = FormatFloat1(sendSlideSpeedTmps.Min());
                 dto.SendSlideTmpAvg = FormatFloat1(sendSlideSpeedTmps.Average());
-                // The raw km/h speed is compared with a baseline that has already been converted
-                // to m/min, and the result is then converted again.
-                dto.SendSlideSpeedMax = KmHToMMin(CalculateMax(sendSlideSpeeds.Max(), dto.SendSpeedMaxBaseline));
-                dto.SendSlideSpeedMin = KmHToMMin(CalculateMin(sendSlideSpeeds.Min(), dto.SendSpeedMinBaseline));
+                // The speed is converted to m/min before it is compared with the m/min baseline.
+                dto.SendSlideSpeedMax = CalculateMax(KmHToMMin(sendSlideSpeeds.Max()), dto.SendSpeedMaxBaseline);
+                dto.SendSlideSpeedMin = CalculateMin(KmHToMMin(sendSlideSpeeds.Min()), dto.SendSpeedMinBaseline);
                 dto.SendSlideSpeedAvg = KmHToMMin(sendSlideSpeeds.Average());
 
                 //反送打滑
                 var backSlides = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Slide).ToList();
-                var backSlideTmps = backSlides.Select(x => x.Count).ToList();
-                var backSlideSpeedTmps = backSlides.Select(x => x.Temperature).ToList();
-                var backSlideSpeeds = backSlides.Select(x => x.Speed).ToList();
+                var backSlideTmps = backSlides.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var backSlideSpeedTmps = backSlides.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var backSlideSpeeds = backSlides.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 // For backward events, all three figures go through CalculateCount with the
                 // backward temperature baseline as the range.
                 dto.BackSlideCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideTmps.Max());
@@ -136,24 +135,24 @@ namespace Zalvotia.Ics.Roller.Records
 
                 //正送防粘
                 var sendAntis = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.Defending).ToList();
-                var sendAntiTmps = sendAntis.Select(x => x.Count).ToList();
-                var sendAntiSpeedTmps = sendAntis.Select(x => x.Temperature).ToList();
-                var sendAntiSpeeds = sendAntis.Select(x => x.Speed).ToList();
+                var sendAntiTmps = sendAntis.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var sendAntiSpeedTmps = sendAntis.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var sendAntiSpeeds = sendAntis.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 dto.SendAntiCountMax = CalculateMax(sendAntiTmps.Max(), dto.SendTmpMaxBaseline);
                 dto.SendAntiCountMin = CalculateMin(sendAntiTmps.Min(), dto.SendTmpMinBaseline);
                 dto.SendAntiCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendAntiTmps.Average());
                 dto.SendAntiTmpMax = FormatFloat1(sendAntiSpeedTmps.Max());
                 dto.SendAntiTmpMin = FormatFloat1(sendAntiSpeedTmps.Min());
                 dto.SendAntiTmpAvg = FormatFloat1(sendAntiSpeedTmps.Average());
-                dto.SendAntiSpeedMax = KmHToMMin(CalculateMax(sendAntiSpeeds.Max(), dto.SendSpeedMaxBaseline));
-                dto.SendAntiSpeedMin = KmHToMMin(CalculateMin(sendAntiSpeeds.Min(), dto.SendSpeedMinBaseline));
+                dto.SendAntiSpeedMax = CalculateMax(KmHToMMin(sendAntiSpeeds.Max()), dto.SendSpeedMaxBaseline);
+                dto.SendAntiSpeedMin = CalculateMin(KmHToMMin(sendAntiSpeeds.Min()), dto.SendSpeedMinBaseline);
                 dto.SendAntiSpeedAvg = KmHToMMin(sendAntiSpeeds.Average());
 
                 //反送防粘
                 var backAntis = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Defending).ToList();
-                var backAntiTmps = backAntis.Select(x => x.Count).ToList();
-                var backAntiSpeedTmps = backAntis.Select(x => x.Temperature).ToList();
-                var backAntiSpeeds = backAntis.Select(x => x.Speed).ToList();
+                var backAntiTmps = backAntis.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var backAntiSpeedTmps = backAntis.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var backAntiSpeeds = backAntis.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 dto.BackAntiCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Max());
                 dto.BackAntiCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Min());
                 dto.BackAntiCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Average());
@@ -166,9 +165,9 @@ namespace Zalvotia.Ics.Roller.Records
 
                 //正送过线
                 var sendFinishes = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.WireMark).ToList();
-                var sendFinish = sendFinishes.Select(x => x.Count).ToList();
-                var sendFinishSpeedTmps = sendFinishes.Select(x => x.Temperature).ToList();
-                var sendFinishSpeeds = sendFinishes.Select(x => x.Speed).ToList();
+                var sendFinish = sendFinishes.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var sendFinishSpeedTmps = sendFinishes.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var sendFinishSpeeds = sendFinishes.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 dto.SendFinishCountMax = CalculateMax(sendFinish.Max(), dto.SendTmpMaxBaseline);
                 dto.SendFinishCountMin = CalculateMin(sendFinish.Min(), dto.SendTmpMinBaseline);
                 // This average is used as it is, unlike the other event averages.
@@ -176,15 +175,15 @@ namespace Zalvotia.Ics.Roller.Records
                 dto.SendFinishTmpMax = FormatFloat1(sendFinishSpeedTmps.Max());
                 dto.SendFinishTmpMin = FormatFloat1(sendFinishSpeedTmps.Min());
                 dto.SendFinishTmpAvg = FormatFloat1(sendFinishSpeedTmps.Average());
-                dto.SendFinishSpeedMax = KmHToMMin(CalculateMax(sendFinishSpeeds.Max(), dto.SendSpeedMaxBaseline));
-                dto.SendFinishSpeedMin = KmHToMMin(CalculateMin(sendFinishSpeeds.Min(), dto.SendSpeedMinBaseline));
+                dto.SendFinishSpeedMax = CalculateMax(KmHToMMin(sendFinishSpeeds.Max()), dto.SendSpeedMaxBaseline);
+                dto.SendFinishSpeedMin = CalculateMin(KmHToMMin(sendFinishSpeeds.Min()), dto.SendSpeedMinBaseline);
                 dto.SendFinishSpeedAvg = KmHToMMin(sendFinishSpeeds.Average());
 
                 //反送过线
                 var backFinishes = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.WireMark).ToList();
-                var backFinish = backFinishes.Select(x => x.Count).ToList();
-                var backFinishSpeedTmps = backFinishes.Select(x => x.Temperature).ToList();
-                var backFinishSpeeds = backFinishes.Select(x => x.Speed).ToList();
+                var backFinish = backFinishes.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var backFinishSpeedTmps = backFinishes.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var backFinishSpeeds = backFinishes.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 dto.BackFinishCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Max());
                 dto.BackFinishCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Min());
                 dto.BackFinishCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Average());

@@ -15,7 +15,7 @@ public class RollerRecordAppServiceTests : RollerTestBase
     {
         var workOrder = new RollerWorkOrder();
         await InsertAsync(workOrder);
-        await InsertAsync(new RollerWorkOrderDevice { WorkOrderId = workOrder.Id, DeviceNo = "D1" });
+        await InsertAsync(new RollerWorkOrderDevice { WorkOrderId = workOrder.Id, DeviceNo = "D1", Name = "Roller 1" });
         await InsertAsync(
             new RollerWorkOrderRecord { DeviceNo = "D1", RecordTime = new DateTime(2026, 5, 1, 10, 10, 0), Temperature = 3 },
             new RollerWorkOrderRecord { DeviceNo = "D1", RecordTime = new DateTime(2026, 5, 1, 10, 0, 0), Temperature = 1 },
@@ -32,7 +32,7 @@ public class RollerRecordAppServiceTests : RollerTestBase
 
         Assert.Equal([1, 2, 3], all.Select(x => x.Temperature));
         Assert.Equal([2, 3], window.Select(x => x.Temperature));
-        Assert.Equal("D1", window[0].DeviceNo);
+        Assert.Equal("Roller 1", window[0].DeviceNo);
         Assert.Equal((new DateTime(2026, 5, 1, 10, 0, 0), new DateTime(2026, 5, 1, 10, 10, 0), 600.0), (info.StartTime.Value, info.EndTime.Value, info.WorkSecond));
         Assert.Null((await service.GetWorkInfoAsync(Guid.NewGuid())).StartTime);
         await Assert.ThrowsAsync<EntityNotFoundException>(() => service.GetListAsync(new RollerRecordRequestDto { WorkOrderId = Guid.NewGuid() }));

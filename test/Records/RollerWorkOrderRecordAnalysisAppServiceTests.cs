@@ -17,7 +17,7 @@ public class RollerWorkOrderRecordAnalysisAppServiceTests : RollerTestBase
     {
         var workOrder = new RollerWorkOrder { Code = "W1" };
         await InsertAsync(workOrder);
-        await InsertAsync(new RollerWorkOrderRoad { WorkOrderId = workOrder.Id, Index = 1, K = 100 });
+        await InsertAsync(new RollerWorkOrderRoad { WorkOrderId = workOrder.Id, Index = 1, K = 100 }, new RollerWorkOrderRoad { WorkOrderId = workOrder.Id, Index = 2, K = 200 });
         var machineId = Guid.NewGuid();
         RollerWorkOrderRecordAnalysis Row(RollerDirection direction, RollerWorkOrderRecordType type, double temperature, double speed, double count = 0, Guid? machine = null) =>
             new() { WorkOrderId = workOrder.Id, MachineId = machine ?? machineId, K = 100, Direction = direction, RecordType = type, Temperature = temperature, Speed = speed, Count = count };
@@ -37,7 +37,8 @@ public class RollerWorkOrderRecordAnalysisAppServiceTests : RollerTestBase
             WorkOrderNo = "W1", WorkOrderId = workOrder.Id, MachineId = machineId
         });
 
-        var dto = Assert.Single(report.Items);
+        Assert.Equal(2, report.Items.Count);
+        var dto = report.Items[0];
         Assert.Equal((1, 100.0), (dto.No, dto.K));
         // Baselines: temperatures as read, speeds from km/h to m/min; other machines left out.
         Assert.Equal([140, 120, 130], new[] { dto.SendTmpMaxBaseline, dto.SendTmpMinBaseline, dto.SendTmpAvgBaseline });
@@ -45,6 +46,7 @@ public class RollerWorkOrderRecordAnalysisAppServiceTests : RollerTestBase
         Assert.Equal([120, 100, 110, 30], new[] { dto.BackTmpMaxBaseline, dto.BackTmpMinBaseline, dto.BackTmpAvgBaseline, dto.BackSpeedAvgBaseline });
         // Event figures: a count below a fifth of the range passes, one above is pulled toward it; the minimum curve lifts.
         Assert.Equal([5, 0, 5, 100, 20], new[] { dto.SendSlideCountMax, dto.SendSlideCountMin, dto.SendSlideCountAvg, dto.SendSlideTmpMax, dto.SendSlideSpeedMax });
+        Assert.Equal(60.6 + 6 * Math.Pow(0.9, 46), dto.SendSlideSpeedMin, 1e-9); // 20 m/min against the 60 m/min baseline
         Assert.Equal(97, dto.BackSlideCountMax);
         Assert.Equal(100, dto.SendAntiCountMax);
         Assert.Equal(121.2 + 12 * Math.Pow(0.9, 32), dto.SendAntiCountMin, 1e-9);
@@ -55,5 +57,7 @@ public class RollerWorkOrderRecordAnalysisAppServiceTests : RollerTestBase
         Assert.Equal([6, 2, 4, 4], new[] { dto.SendSlideCountMaxTheory, dto.SendSlideCountMinTheory, dto.SendSlideCountAvgTheory, dto.BackSlideCountAvgTheory });
         Assert.Equal([7, 4], new[] { dto.SendFinishCountAvgTheory, dto.BackFinishCountAvgTheory });
         Assert.Equal(0, dto.SendAntiCountMaxTheory);
+        // A segment with no records gets zeros.
+        Assert.Equal([0, 0, 0], new[] { report.Items[1].SendTmpMaxBaseline, report.Items[1].BackSlideCountAvg, report.Items[1].SendFinishSpeedMin });
     }
 }
