@@ -66,8 +66,6 @@ public class RollerApplicationAutoMapperProfile : Profile
 
         CreateMap<RollerWorkOrderDevice, RollerWorkOrderDeviceDto>()
             .ForMember(x => x.LastRecord, options => { options.Ignore(); });
-        
-        ;
 
         CreateMap<CreateUpdateRollerWorkOrderDeviceDto, RollerWorkOrderDevice>(MemberList.Destination);
 
@@ -77,7 +75,6 @@ public class RollerApplicationAutoMapperProfile : Profile
         // This mapping is what turns a changed alarm setting into the event payload that gets
         // published.
         CreateMap<RollerAlarmSetting, RollerAlarmSettingEto>();
-            ;
 
         CreateMap<CreateUpdateRollerAlarmSettingDto, RollerAlarmSetting>(MemberList.Destination);
 

@@ -44,11 +44,11 @@ namespace Zalvotia.Ics.Roller.Alarms
             return (await base.CreateFilteredQueryAsync(input))
                 .WhereIf(input.StartAlarmTime.HasValue, x => x.AlarmTime >= input.StartAlarmTime)
                 .WhereIf(input.EndAlarmTime.HasValue, x => x.AlarmTime < input.EndAlarmTime.Value.AddDays(1))
-                .WhereIf(input.LayerIndex != Enums.RollerLayerIndex.All, x => (int?)x.LayerIndex == (int?)input.LayerIndex)
+                .WhereIf(input.LayerIndex != Enums.RollerLayerIndex.All, x => x.LayerIndex == input.LayerIndex)
                 .WhereIf(input.Direction == Enums.RollerDirection.Forward, x => x.L >= 0)
                 .WhereIf(input.Direction == Enums.RollerDirection.Backward, x => x.L < 0)
-                .WhereIf(input.RecordType.HasValue, x => (int?)x.RecordType == (int?)input.RecordType)
-                .WhereIf(input.AlarmType.HasValue, x => (int?)x.AlarmType == (int?)input.AlarmType)
+                .WhereIf(input.RecordType.HasValue, x => x.RecordType == input.RecordType)
+                .WhereIf(input.AlarmType.HasValue, x => x.AlarmType == input.AlarmType)
                 .WhereIf(input.DeviceId.HasValue, x => x.DeviceId == input.DeviceId.Value)
                 ;
         }

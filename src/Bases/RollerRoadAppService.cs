@@ -65,7 +65,7 @@ public class RollerRoadAppService(IRollerRoadRepository repository, ILocalEventB
                 pileList.Add(new RollerRoadInfoPileDto
                 {
                     Label =
-                        "K" + Convert.ToInt32(pile / 100) + "+" + (1000 + (pile % 100) * 10).ToString()[1..],
+                        "K" + pile / 100 + "+" + (1000 + (pile % 100) * 10).ToString()[1..],
                     Position = path[i]
                 });
             }

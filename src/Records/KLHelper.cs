@@ -16,8 +16,8 @@ namespace Zalvotia.Ics.Roller.Records
         /// <returns></returns>
         private double GetDistance(LngLat lnglat1, LngLat lnglat2)
         {
-            // Haversine formula on a sphere of radius 6371000 m; 0.017453292519943295 is pi/180.
-            double rad = 0.017453292519943295;// 角度转换成弧度
+            // Haversine formula on a sphere of radius 6371000 m.
+            double rad = Math.PI / 180;// 角度转换成弧度
             double radLat1 = lnglat1.Lat * rad;
             double radLat2 = lnglat2.Lat * rad;
             double a = Math.Sin((lnglat2.Lat - lnglat1.Lat) * rad / 2);
@@ -216,7 +216,7 @@ namespace Zalvotia.Ics.Roller.Records
         private bool IsZero(double v)
         {
             // Treats differences below 1e-5 degrees as zero, roughly a metre.
-            return Math.Abs(v) < 0.00001 ? true : false;
+            return Math.Abs(v) < 0.00001;
         }
 
 

@@ -275,12 +275,11 @@ public class ReportAppService : RollerAppService
         // Adds the point's projected distance along the segment to the segment start, which is
         // minIndex * 10 metres.
         var k = minIndex * 10 + Math.Sqrt(Math.Max(0, b * b - h * h));
-        var kl = new KL()
+        return new KL()
         {
             K = k,
             L = h
         };
-        return kl;
 
     }
 
@@ -298,7 +297,7 @@ public class ReportAppService : RollerAppService
     {
         var width = 3;
         var laneWidth = 15.0;
-        var max = (width * width) / (double)(laneWidth * 10);
+        var max = (width * width) / (laneWidth * 10);
         var l = kl.L;
         var centerLine = 1 + laneWidth * laneIndex;
         if (laneIndex < 0)

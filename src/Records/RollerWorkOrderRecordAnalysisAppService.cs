@@ -18,8 +18,8 @@ namespace Zalvotia.Ics.Roller.Records
     {
         #region Fields
         private readonly IRollerWorkOrderRecordAnalysisRepository _repository;
-        private readonly Zalvotia.Ics.Roller.WorkOrders.IRollerWorkOrderRoadRepository _roadRepository;
-        private readonly Zalvotia.Ics.Roller.WorkOrders.IRollerWorkOrderRepository _workorderRepository;
+        private readonly IRollerWorkOrderRoadRepository _roadRepository;
+        private readonly IRollerWorkOrderRepository _workorderRepository;
         private readonly Alarms.IRollerAlarmSettingRepository _alarmSettingRepository;
         private readonly IJsonSerializer _jsonSerializer;
         #endregion
@@ -27,8 +27,8 @@ namespace Zalvotia.Ics.Roller.Records
         #region Constructor
         public RollerWorkOrderRecordAnalysisAppService(
             IRollerWorkOrderRecordAnalysisRepository repository,
-            Zalvotia.Ics.Roller.WorkOrders.IRollerWorkOrderRoadRepository roadRepository,
-            Zalvotia.Ics.Roller.WorkOrders.IRollerWorkOrderRepository workorderRepository,
+            IRollerWorkOrderRoadRepository roadRepository,
+            IRollerWorkOrderRepository workorderRepository,
             Alarms.IRollerAlarmSettingRepository alarmSettingRepository,
             IJsonSerializer jsonSerializer)
         {
@@ -49,16 +49,16 @@ namespace Zalvotia.Ics.Roller.Records
         {
             var workorder = await _workorderRepository.GetByNoAsync(input.WorkOrderNo)
                 ?? throw new EntityNotFoundException(typeof(RollerWorkOrder), input.WorkOrderNo);
-            var roads = await _roadRepository.GetListAsync(workorder!.Id);
+            var roads = await _roadRepository.GetListAsync(workorder.Id);
             //轧程段数据集合
             List<RollerRecordKReportDto> dtos = new List<RollerRecordKReportDto>();
 
             var queryable = await _repository.GetQueryableAsync();
             queryable = queryable.Where(x => x.MachineId == input.MachineId);
-            queryable = queryable.Where(x => x.WorkOrderId == input!.WorkOrderId);
+            queryable = queryable.Where(x => x.WorkOrderId == input.WorkOrderId);
             // This loads all records for the machine and work order once, and each segment then
             // filters them in memory.
-            List<RollerWorkOrderRecordAnalysis>? records = await AsyncExecuter.ToListAsync(queryable);
+            var records = await AsyncExecuter.ToListAsync(queryable);
 
             // Segments are reported in ascending Index order, which sets the order of the returned
             // items.
@@ -373,7 +373,7 @@ namespace Zalvotia.Ics.Roller.Records
 
             // Between a tenth of min and 1.1*min the result lies between 1.01*min and 1.11*min.
             // Example: with min=10 and v=5, the result is 10.1+1*0.9^6, about 10.63.
-            return min * 1.01 + (m - min) * Math.Pow(0.9, Math.Abs((m - v)));
+            return min * 1.01 + (m - min) * Math.Pow(0.9, Math.Abs(m - v));
         }
 
         /// <summary>

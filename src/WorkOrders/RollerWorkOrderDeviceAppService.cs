@@ -63,7 +63,7 @@ public class RollerWorkOrderDeviceAppService(
     {
         await CheckGetListPolicyAsync();
 
-        var queryable = (await Repository.GetQueryableAsync());
+        var queryable = await Repository.GetQueryableAsync();
         queryable = queryable.Where(x => x.WorkOrderId == workOrderId);
 
         queryable = ApplyDefaultSorting(queryable);
