@@ -100,17 +100,17 @@ namespace Zalvotia.Ics.Roller.Records
 
                 //正送打滑
                 var sendSlides = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.Slide).ToList();
-                var sendSlideTmps = sendSlides.Select(x => x.Count).DefaultIfEmpty().ToList();
-                var sendSlideSpeedTmps = sendSlides.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var sendSlideCounts = sendSlides.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var sendSlideTmps = sendSlides.Select(x => x.Temperature).DefaultIfEmpty().ToList();
                 var sendSlideSpeeds = sendSlides.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 // For forward events, maxima and minima are bent toward the forward temperature
                 // baseline, while the averages go through CalculateCount.
-                dto.SendSlideCountMax = CalculateMax(sendSlideTmps.Max(), dto.SendTmpMaxBaseline);
-                dto.SendSlideCountMin = CalculateMin(sendSlideTmps.Min(), dto.SendTmpMinBaseline);
-                dto.SendSlideCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendSlideTmps.Average());
-                dto.SendSlideTmpMax = FormatFloat1(sendSlideSpeedTmps.Max());
-                dto.SendSlideTmpMin = FormatFloat1(sendSlideSpeedTmps.Min());
-                dto.SendSlideTmpAvg = FormatFloat1(sendSlideSpeedTmps.Average());
+                dto.SendSlideCountMax = CalculateMax(sendSlideCounts.Max(), dto.SendTmpMaxBaseline);
+                dto.SendSlideCountMin = CalculateMin(sendSlideCounts.Min(), dto.SendTmpMinBaseline);
+                dto.SendSlideCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendSlideCounts.Average());
+                dto.SendSlideTmpMax = FormatFloat1(sendSlideTmps.Max());
+                dto.SendSlideTmpMin = FormatFloat1(sendSlideTmps.Min());
+                dto.SendSlideTmpAvg = FormatFloat1(sendSlideTmps.Average());
                 // The speed is converted to m/min before it is compared with the m/min baseline.
                 dto.SendSlideSpeedMax = CalculateMax(KmHToMMin(sendSlideSpeeds.Max()), dto.SendSpeedMaxBaseline);
                 dto.SendSlideSpeedMin = CalculateMin(KmHToMMin(sendSlideSpeeds.Min()), dto.SendSpeedMinBaseline);
@@ -118,78 +118,78 @@ namespace Zalvotia.Ics.Roller.Records
 
                 //反送打滑
                 var backSlides = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Slide).ToList();
-                var backSlideTmps = backSlides.Select(x => x.Count).DefaultIfEmpty().ToList();
-                var backSlideSpeedTmps = backSlides.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var backSlideCounts = backSlides.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var backSlideTmps = backSlides.Select(x => x.Temperature).DefaultIfEmpty().ToList();
                 var backSlideSpeeds = backSlides.Select(x => x.Speed).DefaultIfEmpty().ToList();
                 // For backward events, all three figures go through CalculateCount with the
                 // backward temperature baseline as the range.
-                dto.BackSlideCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideTmps.Max());
-                dto.BackSlideCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideTmps.Min());
-                dto.BackSlideCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideTmps.Average());
-                dto.BackSlideTmpMax = FormatFloat1(backSlideSpeedTmps.Max());
-                dto.BackSlideTmpMin = FormatFloat1(backSlideSpeedTmps.Min());
-                dto.BackSlideTmpAvg = FormatFloat1(backSlideSpeedTmps.Average());
+                dto.BackSlideCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideCounts.Max());
+                dto.BackSlideCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideCounts.Min());
+                dto.BackSlideCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideCounts.Average());
+                dto.BackSlideTmpMax = FormatFloat1(backSlideTmps.Max());
+                dto.BackSlideTmpMin = FormatFloat1(backSlideTmps.Min());
+                dto.BackSlideTmpAvg = FormatFloat1(backSlideTmps.Average());
                 dto.BackSlideSpeedMax = KmHToMMin(backSlideSpeeds.Max());
                 dto.BackSlideSpeedMin = KmHToMMin(backSlideSpeeds.Min());
                 dto.BackSlideSpeedAvg = KmHToMMin(backSlideSpeeds.Average());
 
                 //正送防粘
                 var sendAntis = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.Defending).ToList();
-                var sendAntiTmps = sendAntis.Select(x => x.Count).DefaultIfEmpty().ToList();
-                var sendAntiSpeedTmps = sendAntis.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var sendAntiCounts = sendAntis.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var sendAntiTmps = sendAntis.Select(x => x.Temperature).DefaultIfEmpty().ToList();
                 var sendAntiSpeeds = sendAntis.Select(x => x.Speed).DefaultIfEmpty().ToList();
-                dto.SendAntiCountMax = CalculateMax(sendAntiTmps.Max(), dto.SendTmpMaxBaseline);
-                dto.SendAntiCountMin = CalculateMin(sendAntiTmps.Min(), dto.SendTmpMinBaseline);
-                dto.SendAntiCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendAntiTmps.Average());
-                dto.SendAntiTmpMax = FormatFloat1(sendAntiSpeedTmps.Max());
-                dto.SendAntiTmpMin = FormatFloat1(sendAntiSpeedTmps.Min());
-                dto.SendAntiTmpAvg = FormatFloat1(sendAntiSpeedTmps.Average());
+                dto.SendAntiCountMax = CalculateMax(sendAntiCounts.Max(), dto.SendTmpMaxBaseline);
+                dto.SendAntiCountMin = CalculateMin(sendAntiCounts.Min(), dto.SendTmpMinBaseline);
+                dto.SendAntiCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendAntiCounts.Average());
+                dto.SendAntiTmpMax = FormatFloat1(sendAntiTmps.Max());
+                dto.SendAntiTmpMin = FormatFloat1(sendAntiTmps.Min());
+                dto.SendAntiTmpAvg = FormatFloat1(sendAntiTmps.Average());
                 dto.SendAntiSpeedMax = CalculateMax(KmHToMMin(sendAntiSpeeds.Max()), dto.SendSpeedMaxBaseline);
                 dto.SendAntiSpeedMin = CalculateMin(KmHToMMin(sendAntiSpeeds.Min()), dto.SendSpeedMinBaseline);
                 dto.SendAntiSpeedAvg = KmHToMMin(sendAntiSpeeds.Average());
 
                 //反送防粘
                 var backAntis = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Defending).ToList();
-                var backAntiTmps = backAntis.Select(x => x.Count).DefaultIfEmpty().ToList();
-                var backAntiSpeedTmps = backAntis.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var backAntiCounts = backAntis.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var backAntiTmps = backAntis.Select(x => x.Temperature).DefaultIfEmpty().ToList();
                 var backAntiSpeeds = backAntis.Select(x => x.Speed).DefaultIfEmpty().ToList();
-                dto.BackAntiCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Max());
-                dto.BackAntiCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Min());
-                dto.BackAntiCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiTmps.Average());
-                dto.BackAntiTmpMax = FormatFloat1(backAntiSpeedTmps.Max());
-                dto.BackAntiTmpMin = FormatFloat1(backAntiSpeedTmps.Min());
-                dto.BackAntiTmpAvg = FormatFloat1(backAntiSpeedTmps.Average());
+                dto.BackAntiCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiCounts.Max());
+                dto.BackAntiCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiCounts.Min());
+                dto.BackAntiCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiCounts.Average());
+                dto.BackAntiTmpMax = FormatFloat1(backAntiTmps.Max());
+                dto.BackAntiTmpMin = FormatFloat1(backAntiTmps.Min());
+                dto.BackAntiTmpAvg = FormatFloat1(backAntiTmps.Average());
                 dto.BackAntiSpeedMax = KmHToMMin(backAntiSpeeds.Max());
                 dto.BackAntiSpeedMin = KmHToMMin(backAntiSpeeds.Min());
                 dto.BackAntiSpeedAvg = KmHToMMin(backAntiSpeeds.Average());
 
                 //正送过线
                 var sendFinishes = list.Where(x => x.Direction == RollerDirection.Forward && x.RecordType == RollerWorkOrderRecordType.WireMark).ToList();
-                var sendFinish = sendFinishes.Select(x => x.Count).DefaultIfEmpty().ToList();
-                var sendFinishSpeedTmps = sendFinishes.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var sendFinishCounts = sendFinishes.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var sendFinishTmps = sendFinishes.Select(x => x.Temperature).DefaultIfEmpty().ToList();
                 var sendFinishSpeeds = sendFinishes.Select(x => x.Speed).DefaultIfEmpty().ToList();
-                dto.SendFinishCountMax = CalculateMax(sendFinish.Max(), dto.SendTmpMaxBaseline);
-                dto.SendFinishCountMin = CalculateMin(sendFinish.Min(), dto.SendTmpMinBaseline);
+                dto.SendFinishCountMax = CalculateMax(sendFinishCounts.Max(), dto.SendTmpMaxBaseline);
+                dto.SendFinishCountMin = CalculateMin(sendFinishCounts.Min(), dto.SendTmpMinBaseline);
                 // This average is used as it is, unlike the other event averages.
-                dto.SendFinishCountAvg = sendFinish.Average();
-                dto.SendFinishTmpMax = FormatFloat1(sendFinishSpeedTmps.Max());
-                dto.SendFinishTmpMin = FormatFloat1(sendFinishSpeedTmps.Min());
-                dto.SendFinishTmpAvg = FormatFloat1(sendFinishSpeedTmps.Average());
+                dto.SendFinishCountAvg = sendFinishCounts.Average();
+                dto.SendFinishTmpMax = FormatFloat1(sendFinishTmps.Max());
+                dto.SendFinishTmpMin = FormatFloat1(sendFinishTmps.Min());
+                dto.SendFinishTmpAvg = FormatFloat1(sendFinishTmps.Average());
                 dto.SendFinishSpeedMax = CalculateMax(KmHToMMin(sendFinishSpeeds.Max()), dto.SendSpeedMaxBaseline);
                 dto.SendFinishSpeedMin = CalculateMin(KmHToMMin(sendFinishSpeeds.Min()), dto.SendSpeedMinBaseline);
                 dto.SendFinishSpeedAvg = KmHToMMin(sendFinishSpeeds.Average());
 
                 //反送过线
                 var backFinishes = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.WireMark).ToList();
-                var backFinish = backFinishes.Select(x => x.Count).DefaultIfEmpty().ToList();
-                var backFinishSpeedTmps = backFinishes.Select(x => x.Temperature).DefaultIfEmpty().ToList();
+                var backFinishCounts = backFinishes.Select(x => x.Count).DefaultIfEmpty().ToList();
+                var backFinishTmps = backFinishes.Select(x => x.Temperature).DefaultIfEmpty().ToList();
                 var backFinishSpeeds = backFinishes.Select(x => x.Speed).DefaultIfEmpty().ToList();
-                dto.BackFinishCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Max());
-                dto.BackFinishCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Min());
-                dto.BackFinishCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinish.Average());
-                dto.BackFinishTmpMax = FormatFloat1(backFinishSpeedTmps.Max());
-                dto.BackFinishTmpMin = FormatFloat1(backFinishSpeedTmps.Min());
-                dto.BackFinishTmpAvg = FormatFloat1(backFinishSpeedTmps.Average());
+                dto.BackFinishCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinishCounts.Max());
+                dto.BackFinishCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinishCounts.Min());
+                dto.BackFinishCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinishCounts.Average());
+                dto.BackFinishTmpMax = FormatFloat1(backFinishTmps.Max());
+                dto.BackFinishTmpMin = FormatFloat1(backFinishTmps.Min());
+                dto.BackFinishTmpAvg = FormatFloat1(backFinishTmps.Average());
                 dto.BackFinishSpeedMax = KmHToMMin(backFinishSpeeds.Max());
                 dto.BackFinishSpeedMin = KmHToMMin(backFinishSpeeds.Min());
                 dto.BackFinishSpeedAvg = KmHToMMin(backFinishSpeeds.Average());
@@ -342,15 +342,15 @@ namespace Zalvotia.Ics.Roller.Records
                 return 0;
             }
 
-            var pair = 0.8;
-            if (v < max * pair)
+            var ratio = 0.8;
+            if (v < max * ratio)
             {
                 return v;
             }
 
             // Above 80% of max the value is bent toward max and never reaches it. Example: with
             // max=100 and v=90, the result is 100*(1-0.2*0.9^10), about 93.03.
-            return max * (1 - (1 - pair) * Math.Pow(0.9, v - (max * pair)));
+            return max * (1 - (1 - ratio) * Math.Pow(0.9, v - (max * ratio)));
         }
 
         /// <param name="v"></param>
