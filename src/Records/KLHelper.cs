@@ -120,38 +120,38 @@ namespace Zalvotia.Ics.Roller.Records
             double lngd = path[s].Lng - path[k].Lng;
             double latd1 = lnglat.Lat - path[k].Lat;
             double lngd1 = lnglat.Lng - path[k].Lng;
-            bool isrl = false;
+            bool isLeft = false;
             // Decides on which side of the segment direction the point lies, by quadrant tests and
             // then by the sign of the cross product; true, on the left, makes L negative.
             if (lngd >= 0 && latd >= 0 && lngd1 < 0 && latd1 >= 0)
             {
-                isrl = true;
+                isLeft = true;
             }
             else if (lngd < 0 && latd >= 0 && lngd1 < 0 && latd1 < 0)
             {
-                isrl = true;
+                isLeft = true;
             }
             else if (lngd < 0 && latd < 0 && lngd1 >= 0 && latd1 < 0)
             {
-                isrl = true;
+                isLeft = true;
             }
             else if (lngd >= 0 && latd < 0 && lngd1 >= 0 && latd1 >= 0)
             {
-                isrl = true;
+                isLeft = true;
             }
             else if (!IsZero(lngd) && !IsZero(lngd1) && lngd * latd1 > latd * lngd1)
             {
-                isrl = true;
+                isLeft = true;
             }
             else if (IsZero(lngd) && lngd * latd1 > latd * lngd1)
             {
-                isrl = true;
+                isLeft = true;
             }
             else if (IsZero(lngd1) && lngd * latd1 > latd * lngd1)
             {
-                isrl = true;
+                isLeft = true;
             }
-            if (isrl) { l = -l; }
+            if (isLeft) { l = -l; }
 
             // K assumes route points are spaced 10 m apart: vertex index k times 10 plus the
             // along-segment run from path[k], found by Pythagoras from l2 and |l|. Example: k = 3,

@@ -203,7 +203,7 @@ public class ReportAppService : RollerAppService
     {
         var min = double.MaxValue;
         var minIndex = 0;
-        var laneIndex = 0;
+        var endIndex = 0;
 
         // Finds the nearest path point; the segment used is that point and whichever neighbour is
         // nearer.
@@ -220,13 +220,13 @@ public class ReportAppService : RollerAppService
         //计算最小三角形面积
         if (minIndex == 0)
         {
-            laneIndex = 1;
+            endIndex = 1;
         }
         else if (minIndex == path.Count - 1)
         {
             // At the last point the segment is moved back one step so that both ends exist.
-            laneIndex = path.Count - 1;
-            minIndex = laneIndex - 1;
+            endIndex = path.Count - 1;
+            minIndex = endIndex - 1;
         }
         else
         {
@@ -237,17 +237,17 @@ public class ReportAppService : RollerAppService
             if (prev < next)
             {
                 minIndex = prevIndex;
-                laneIndex = minIndex + 1;
+                endIndex = minIndex + 1;
             }
             else
             {
-                laneIndex = nextIndex;
+                endIndex = nextIndex;
             }
         }
 
-        var a = GetDistance(path[laneIndex], lnglat);
+        var a = GetDistance(path[endIndex], lnglat);
         var b = GetDistance(path[minIndex], lnglat);
-        var c = GetDistance(path[minIndex], path[laneIndex]);
+        var c = GetDistance(path[minIndex], path[endIndex]);
 
         if (a > 100 || b > 100)
         {
@@ -262,8 +262,8 @@ public class ReportAppService : RollerAppService
         var p = (a + b + c) * 0.5;
         var s = Math.Sqrt(Math.Max(0, p * (p - a) * (p - b) * (p - c))) * 2;
         var h = s / c;
-        var x1 = path[laneIndex].Lat - path[minIndex].Lat;
-        var y1 = path[laneIndex].Lng - path[minIndex].Lng;
+        var x1 = path[endIndex].Lat - path[minIndex].Lat;
+        var y1 = path[endIndex].Lng - path[minIndex].Lng;
         var x2 = lnglat.Lat - path[minIndex].Lat;
         var y2 = lnglat.Lng - path[minIndex].Lng;
         // The sign of the cross product picks the side of the line, which sets the sign of L:

@@ -48,7 +48,7 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
         var dtos = new List<RollerRecordKReportDto>();
         // Total width is the lane widths plus the emergency lane; it divides every count below, so
         // a zero width makes the counts infinite or NaN.
-        var totalWith = _jsonSerializer.Deserialize<double[]>(road.Lanes).Sum()  + road.EmergencyLane;
+        var totalWidth = _jsonSerializer.Deserialize<double[]>(road.Lanes).Sum()  + road.EmergencyLane;
         var paths = _jsonSerializer.Deserialize<List<double[]>>(road.Path);
 
         // Segments are 5 piles long and start only on piles divisible by 5, so StartK 12 yields
@@ -93,7 +93,7 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
                 {
                     // Turns a raw count into passes per unit area over the segment: Count 300 on a
                     // width of 12 gives 300*4/(5*12) = 20.
-                    dto.UpCYCount = upCY.Count * 2 * 2 / (k * totalWith);
+                    dto.UpCYCount = upCY.Count * 2 * 2 / (k * totalWidth);
                     dto.UpCYTemperature = upCY.Temperature;
                     dto.UpCYSpeed = upCY.Speed;
                 }
@@ -101,7 +101,7 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
                 var downCY = qs.FirstOrDefault(x => x.Direction == RollerDirection.Down && x.RecordType == RollerWorkOrderRecordType.CY);
                 if (downCY != null)
                 {
-                    dto.DownCYCount = downCY.Count * 2 * 2 / (k * totalWith);
+                    dto.DownCYCount = downCY.Count * 2 * 2 / (k * totalWidth);
                     dto.DownCYTemperature = downCY.Temperature;
                     dto.DownCYSpeed = downCY.Speed;
                 }
@@ -109,7 +109,7 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
                 var upFY = qs.FirstOrDefault(x => x.Direction == RollerDirection.Up && x.RecordType == RollerWorkOrderRecordType.FY);
                 if (upFY!= null)
                 {
-                    dto.UpFYCount = upFY.Count * 2 * 2 / (k * totalWith);
+                    dto.UpFYCount = upFY.Count * 2 * 2 / (k * totalWidth);
                     dto.UpFYTemperature = upFY.Temperature;
                     dto.UpFYSpeed = upFY.Speed;
                 }
@@ -117,7 +117,7 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
                 var downFY = qs.FirstOrDefault(x => x.Direction == RollerDirection.Down && x.RecordType == RollerWorkOrderRecordType.FY);
                 if (downFY!= null)
                 {
-                    dto.DownFYCount = downFY.Count * 2 * 2 / (k * totalWith);
+                    dto.DownFYCount = downFY.Count * 2 * 2 / (k * totalWidth);
                     dto.DownFYTemperature = downFY.Temperature;
                     dto.DownFYSpeed = downFY.Speed;
                 }
@@ -125,7 +125,7 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
                 var upZY = qs.FirstOrDefault(x => x.Direction == RollerDirection.Up && x.RecordType == RollerWorkOrderRecordType.ZengYa);
                 if (upZY != null)
                 {
-                    dto.UpZYCount = upZY.Count * 2 * 2 / (k * totalWith);
+                    dto.UpZYCount = upZY.Count * 2 * 2 / (k * totalWidth);
                     dto.UpZYTemperature = upZY.Temperature;
                     dto.UpZYSpeed = upZY.Speed;
                 }
@@ -133,7 +133,7 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
                 var downZY = qs.FirstOrDefault(x => x.Direction == RollerDirection.Down && x.RecordType == RollerWorkOrderRecordType.ZengYa);
                 if (downZY != null)
                 {
-                    dto.DownZYCount = downZY.Count  * 2 * 2 / (k * totalWith);
+                    dto.DownZYCount = downZY.Count  * 2 * 2 / (k * totalWidth);
                     dto.DownZYTemperature = downZY.Temperature;
                     dto.DownZYSpeed = downZY.Speed;
                 }
@@ -265,11 +265,11 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
             var du = (v - mid) / ban;
 
             var base1 = 0.9;
-            // When v is below mid, du is negative and bbb is negative, which places the result
+            // When v is below mid, du is negative and offset is negative, which places the result
             // below mid.
-            var bbb = 1 - Math.Pow(base1, du);
+            var offset = 1 - Math.Pow(base1, du);
 
-            return Convert.ToInt32(mid + ban * bbb);
+            return Convert.ToInt32(mid + ban * offset);
         }
         return v;
     }

@@ -256,8 +256,8 @@ public class RollerWorkOrderDeviceAppService(
     {
         await CheckUpdatePolicyAsync();
 
-        var queryable = await Repository.GetListAsync(x => x.WorkOrderId == input.WorkOrderId);
-        foreach (var rollerWorkOrderDevice in queryable)
+        var devices = await Repository.GetListAsync(x => x.WorkOrderId == input.WorkOrderId);
+        foreach (var rollerWorkOrderDevice in devices)
         {
             rollerWorkOrderDevice.CurrentLayerIndex = input.CurrentLayerIndex;
             await repository.UpdateAsync(rollerWorkOrderDevice, true);
