@@ -80,9 +80,9 @@ namespace Zalvotia.Ics.Roller.Records
                 // record in the segment counts as one 0.
                 var sendTmps = sendNormals.Select(x => x.Temperature).DefaultIfEmpty().ToList();
                 var sendSpeeds = sendNormals.Select(x => x.Speed).DefaultIfEmpty().ToList();
-                dto.SendTmpMaxBaseline = FormatFloat1(sendTmps.Max());
-                dto.SendTmpMinBaseline = FormatFloat1(sendTmps.Min());
-                dto.SendTmpAvgBaseline = FormatFloat1(sendTmps.Average());
+                dto.SendTmpMaxBaseline = FormatFloat2(sendTmps.Max());
+                dto.SendTmpMinBaseline = FormatFloat2(sendTmps.Min());
+                dto.SendTmpAvgBaseline = FormatFloat2(sendTmps.Average());
                 dto.SendSpeedMaxBaseline = KmHToMMin(sendSpeeds.Max());
                 dto.SendSpeedMinBaseline = KmHToMMin(sendSpeeds.Min());
                 dto.SendSpeedAvgBaseline = KmHToMMin(sendSpeeds.Average());
@@ -91,9 +91,9 @@ namespace Zalvotia.Ics.Roller.Records
                 var backNormals = list.Where(x => x.Direction == RollerDirection.Backward && x.RecordType == RollerWorkOrderRecordType.Normal).ToList();
                 var backTmps = backNormals.Select(x => x.Temperature).DefaultIfEmpty().ToList();
                 var backSpeeds = backNormals.Select(x => x.Speed).DefaultIfEmpty().ToList();
-                dto.BackTmpMaxBaseline = FormatFloat1(backTmps.Max());
-                dto.BackTmpMinBaseline = FormatFloat1(backTmps.Min());
-                dto.BackTmpAvgBaseline = FormatFloat1(backTmps.Average());
+                dto.BackTmpMaxBaseline = FormatFloat2(backTmps.Max());
+                dto.BackTmpMinBaseline = FormatFloat2(backTmps.Min());
+                dto.BackTmpAvgBaseline = FormatFloat2(backTmps.Average());
                 dto.BackSpeedMaxBaseline = KmHToMMin(backSpeeds.Max());
                 dto.BackSpeedMinBaseline = KmHToMMin(backSpeeds.Min());
                 dto.BackSpeedAvgBaseline = KmHToMMin(backSpeeds.Average());
@@ -108,9 +108,9 @@ namespace Zalvotia.Ics.Roller.Records
                 dto.SendSlideCountMax = CalculateMax(sendSlideCounts.Max(), dto.SendTmpMaxBaseline);
                 dto.SendSlideCountMin = CalculateMin(sendSlideCounts.Min(), dto.SendTmpMinBaseline);
                 dto.SendSlideCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendSlideCounts.Average());
-                dto.SendSlideTmpMax = FormatFloat1(sendSlideTmps.Max());
-                dto.SendSlideTmpMin = FormatFloat1(sendSlideTmps.Min());
-                dto.SendSlideTmpAvg = FormatFloat1(sendSlideTmps.Average());
+                dto.SendSlideTmpMax = FormatFloat2(sendSlideTmps.Max());
+                dto.SendSlideTmpMin = FormatFloat2(sendSlideTmps.Min());
+                dto.SendSlideTmpAvg = FormatFloat2(sendSlideTmps.Average());
                 // The speed is converted to m/min before it is compared with the m/min baseline.
                 dto.SendSlideSpeedMax = CalculateMax(KmHToMMin(sendSlideSpeeds.Max()), dto.SendSpeedMaxBaseline);
                 dto.SendSlideSpeedMin = CalculateMin(KmHToMMin(sendSlideSpeeds.Min()), dto.SendSpeedMinBaseline);
@@ -126,9 +126,9 @@ namespace Zalvotia.Ics.Roller.Records
                 dto.BackSlideCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideCounts.Max());
                 dto.BackSlideCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideCounts.Min());
                 dto.BackSlideCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backSlideCounts.Average());
-                dto.BackSlideTmpMax = FormatFloat1(backSlideTmps.Max());
-                dto.BackSlideTmpMin = FormatFloat1(backSlideTmps.Min());
-                dto.BackSlideTmpAvg = FormatFloat1(backSlideTmps.Average());
+                dto.BackSlideTmpMax = FormatFloat2(backSlideTmps.Max());
+                dto.BackSlideTmpMin = FormatFloat2(backSlideTmps.Min());
+                dto.BackSlideTmpAvg = FormatFloat2(backSlideTmps.Average());
                 dto.BackSlideSpeedMax = KmHToMMin(backSlideSpeeds.Max());
                 dto.BackSlideSpeedMin = KmHToMMin(backSlideSpeeds.Min());
                 dto.BackSlideSpeedAvg = KmHToMMin(backSlideSpeeds.Average());
@@ -141,9 +141,9 @@ namespace Zalvotia.Ics.Roller.Records
                 dto.SendAntiCountMax = CalculateMax(sendAntiCounts.Max(), dto.SendTmpMaxBaseline);
                 dto.SendAntiCountMin = CalculateMin(sendAntiCounts.Min(), dto.SendTmpMinBaseline);
                 dto.SendAntiCountAvg = CalculateCount(dto.SendTmpMinBaseline, dto.SendTmpMaxBaseline, sendAntiCounts.Average());
-                dto.SendAntiTmpMax = FormatFloat1(sendAntiTmps.Max());
-                dto.SendAntiTmpMin = FormatFloat1(sendAntiTmps.Min());
-                dto.SendAntiTmpAvg = FormatFloat1(sendAntiTmps.Average());
+                dto.SendAntiTmpMax = FormatFloat2(sendAntiTmps.Max());
+                dto.SendAntiTmpMin = FormatFloat2(sendAntiTmps.Min());
+                dto.SendAntiTmpAvg = FormatFloat2(sendAntiTmps.Average());
                 dto.SendAntiSpeedMax = CalculateMax(KmHToMMin(sendAntiSpeeds.Max()), dto.SendSpeedMaxBaseline);
                 dto.SendAntiSpeedMin = CalculateMin(KmHToMMin(sendAntiSpeeds.Min()), dto.SendSpeedMinBaseline);
                 dto.SendAntiSpeedAvg = KmHToMMin(sendAntiSpeeds.Average());
@@ -156,9 +156,9 @@ namespace Zalvotia.Ics.Roller.Records
                 dto.BackAntiCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiCounts.Max());
                 dto.BackAntiCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiCounts.Min());
                 dto.BackAntiCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backAntiCounts.Average());
-                dto.BackAntiTmpMax = FormatFloat1(backAntiTmps.Max());
-                dto.BackAntiTmpMin = FormatFloat1(backAntiTmps.Min());
-                dto.BackAntiTmpAvg = FormatFloat1(backAntiTmps.Average());
+                dto.BackAntiTmpMax = FormatFloat2(backAntiTmps.Max());
+                dto.BackAntiTmpMin = FormatFloat2(backAntiTmps.Min());
+                dto.BackAntiTmpAvg = FormatFloat2(backAntiTmps.Average());
                 dto.BackAntiSpeedMax = KmHToMMin(backAntiSpeeds.Max());
                 dto.BackAntiSpeedMin = KmHToMMin(backAntiSpeeds.Min());
                 dto.BackAntiSpeedAvg = KmHToMMin(backAntiSpeeds.Average());
@@ -172,9 +172,9 @@ namespace Zalvotia.Ics.Roller.Records
                 dto.SendFinishCountMin = CalculateMin(sendFinishCounts.Min(), dto.SendTmpMinBaseline);
                 // This average is used as it is, unlike the other event averages.
                 dto.SendFinishCountAvg = sendFinishCounts.Average();
-                dto.SendFinishTmpMax = FormatFloat1(sendFinishTmps.Max());
-                dto.SendFinishTmpMin = FormatFloat1(sendFinishTmps.Min());
-                dto.SendFinishTmpAvg = FormatFloat1(sendFinishTmps.Average());
+                dto.SendFinishTmpMax = FormatFloat2(sendFinishTmps.Max());
+                dto.SendFinishTmpMin = FormatFloat2(sendFinishTmps.Min());
+                dto.SendFinishTmpAvg = FormatFloat2(sendFinishTmps.Average());
                 dto.SendFinishSpeedMax = CalculateMax(KmHToMMin(sendFinishSpeeds.Max()), dto.SendSpeedMaxBaseline);
                 dto.SendFinishSpeedMin = CalculateMin(KmHToMMin(sendFinishSpeeds.Min()), dto.SendSpeedMinBaseline);
                 dto.SendFinishSpeedAvg = KmHToMMin(sendFinishSpeeds.Average());
@@ -187,9 +187,9 @@ namespace Zalvotia.Ics.Roller.Records
                 dto.BackFinishCountMax = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinishCounts.Max());
                 dto.BackFinishCountMin = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinishCounts.Min());
                 dto.BackFinishCountAvg = CalculateCount(dto.BackTmpMinBaseline, dto.BackTmpMaxBaseline, backFinishCounts.Average());
-                dto.BackFinishTmpMax = FormatFloat1(backFinishTmps.Max());
-                dto.BackFinishTmpMin = FormatFloat1(backFinishTmps.Min());
-                dto.BackFinishTmpAvg = FormatFloat1(backFinishTmps.Average());
+                dto.BackFinishTmpMax = FormatFloat2(backFinishTmps.Max());
+                dto.BackFinishTmpMin = FormatFloat2(backFinishTmps.Min());
+                dto.BackFinishTmpAvg = FormatFloat2(backFinishTmps.Average());
                 dto.BackFinishSpeedMax = KmHToMMin(backFinishSpeeds.Max());
                 dto.BackFinishSpeedMin = KmHToMMin(backFinishSpeeds.Min());
                 dto.BackFinishSpeedAvg = KmHToMMin(backFinishSpeeds.Average());
@@ -306,7 +306,7 @@ namespace Zalvotia.Ics.Roller.Records
         /// </summary>
         /// <param name="val"></param>
         /// <returns></returns>
-        private double FormatFloat1(double val)
+        private double FormatFloat2(double val)
         {
             //数据库数值小数点保留2位
             var n = Convert.ToUInt32(val * 100);
@@ -325,7 +325,7 @@ namespace Zalvotia.Ics.Roller.Records
         {
             // Multiplying by 100/6 is the same as 1000 m per km divided by 60 min per hour.
             // Example: 3.6 km/h gives 60 m/min. The result is then rounded to two decimals.
-            return FormatFloat1(s * 100 / 6);
+            return FormatFloat2(s * 100 / 6);
         }
 
         /// <summary>

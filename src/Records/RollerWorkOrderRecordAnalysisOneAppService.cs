@@ -77,15 +77,15 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
                 var upT = qs.FirstOrDefault(x => x.Direction == RollerDirection.Up && x.RecordType == RollerWorkOrderRecordType.T);
                 if (upT != null)
                 {
-                    dto.UpTTemperature = FormatFloat1(upT.Temperature);
-                    dto.UpTSpeed = FormatFloat1(upT.Speed);
+                    dto.UpTTemperature = FormatFloat2(upT.Temperature);
+                    dto.UpTSpeed = FormatFloat2(upT.Speed);
                 }
 
                 var downT = qs.FirstOrDefault(x => x.Direction == RollerDirection.Down && x.RecordType == RollerWorkOrderRecordType.T);
                 if (downT != null)
                 {
-                    dto.DownTTemperature = FormatFloat1(downT.Temperature);
-                    dto.DownTSpeed = FormatFloat1(downT.Speed);
+                    dto.DownTTemperature = FormatFloat2(downT.Temperature);
+                    dto.DownTSpeed = FormatFloat2(downT.Speed);
                 }
 
                 var upCY = qs.FirstOrDefault(x => x.Direction == RollerDirection.Up && x.RecordType == RollerWorkOrderRecordType.CY);
@@ -200,10 +200,10 @@ public class RollerWorkOrderRecordAnalysisOneAppService : RollerAppService, IRol
     }
 
     /// <summary>
-    /// Truncates to two decimals by going through UInt32; negative values or values above about 42
+    /// Rounds to two decimals by going through UInt32; negative values or values above about 42
     /// million throw OverflowException.
     /// </summary>
-    private double FormatFloat1(double val) => (double)Convert.ToUInt32(val * 100) / 100;
+    private double FormatFloat2(double val) => (double)Convert.ToUInt32(val * 100) / 100;
     /// <summary>
     /// Leaves speeds below 80% of the limit as they are and compresses higher ones toward the limit
     /// without reaching it. With max 10 and v 12: 10*(1-0.2*0.9^4) is about 8.69. Zero or negative
